@@ -16,5 +16,6 @@ namespace Globals
         public static bool DomainUnreachable;
         public static bool IsEnabled;
         public static bool ProperPathFlag;
+        public static bool Threading;
     };
 }

@@ -154,6 +154,7 @@ namespace MailboxExport
             // session before the sessions log off and the COM references are released.
             try
             {
+                statusReport.Invoke(new MethodInvoker(delegate() { addInitialRow(migsourceMbox); }));
                 isDumspster = isDumpster;
                 migDestMailBox = migsourceMbox;
                 // This argument is stored in SourceEmailAddress. It becomes the second argument of
@@ -751,11 +752,11 @@ namespace MailboxExport
         /// <param name="mailbox">string</param>
         private void addInitialRow(string mailbox)
         {
-            // Adds the mailbox row with a pending image in each of the five status columns. Column
+            // Adds the mailbox row with a pending image in each of the six status columns. Column
             // 0 holds the mailbox name that the update methods match on.
             try
             {
-                statusReport.grdvwCurrent.Rows.Add(mailbox, PrinoVex.ImportMigration.Properties.Resources.PendingBitmap(), PrinoVex.ImportMigration.Properties.Resources.PendingBitmap(), PrinoVex.ImportMigration.Properties.Resources.PendingBitmap(), PrinoVex.ImportMigration.Properties.Resources.PendingBitmap(), PrinoVex.ImportMigration.Properties.Resources.PendingBitmap());
+                statusReport.grdvwCurrent.Rows.Add(mailbox, PrinoVex.ImportMigration.Properties.Resources.PendingBitmap(), PrinoVex.ImportMigration.Properties.Resources.PendingBitmap(), PrinoVex.ImportMigration.Properties.Resources.PendingBitmap(), PrinoVex.ImportMigration.Properties.Resources.PendingBitmap(), PrinoVex.ImportMigration.Properties.Resources.PendingBitmap(), PrinoVex.ImportMigration.Properties.Resources.PendingBitmap());
             }
             catch (Exception ex)
             {
@@ -1035,9 +1036,9 @@ namespace MailboxExport
                 // The value from Ui.AlertContext is used as the logon argument only when it is
                 // neither null nor empty. Otherwise the value given to ConvertMailboxToPst is
                 // used.
-                if (Ui.AlertContext.xi0khyAQt != "" && Ui.AlertContext.xi0khyAQt != null)
+                if (Ui.AlertContext.ExchangeServerName != "" && Ui.AlertContext.ExchangeServerName != null)
                 {
-                    oSessionPublicStore.LogonExchangeMailbox(mailFrom, Ui.AlertContext.xi0khyAQt);
+                    oSessionPublicStore.LogonExchangeMailbox(mailFrom, Ui.AlertContext.ExchangeServerName);
                 }
                 else
                 {

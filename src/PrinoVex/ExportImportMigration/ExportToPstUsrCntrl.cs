@@ -59,8 +59,8 @@ namespace PrinoVex.ExportImportMigration
         /// </summary>
         public static ILog m_objLogFile = LogManager.GetLogger("ExportToPstUsrCntrl class");
 
-        Serialization dtag;
-        Serialization objSerialization;
+        SerializationImport dtag;
+        SerializationImport objSerialization;
         /// <summary>
         /// The file sits next to the executable and holds three lines, in order: server, user name,
         /// domain. SerializationExport writes it and txtServerName_KeyUp reads it in the same
@@ -372,7 +372,7 @@ namespace PrinoVex.ExportImportMigration
             try
             {
                 Application.DoEvents();
-                objSerialization = new Serialization();
+                objSerialization = new SerializationImport();
                 objSerialization.StrSrzServerName = m_strDSServer;
                 objSerialization.StrSrzUserName = m_strUserName;
                 objSerialization.StrSrzDomainName = m_Machine;
@@ -785,13 +785,13 @@ namespace PrinoVex.ExportImportMigration
                         labContact.Text = TotalContacts.ToString();
                         Application.DoEvents();
                     }
-                    else if (subfolder.DefaultItemType == rdoItemType.olNoteItem)
+                    else if (subfolder.DefaultItemType == rdoItemType.olJournalItem)
                     {
                         TotalJournals += subfolder.Items.Count;
                         labJournal.Text = TotalJournals.ToString();
                         Application.DoEvents();
                     }
-                    else if (subfolder.DefaultItemType == rdoItemType.olJournalItem)
+                    else if (subfolder.DefaultItemType == rdoItemType.olNoteItem)
                     {
                         TotalNotes += subfolder.Items.Count;
                         labNotes.Text = TotalNotes.ToString();
@@ -1014,13 +1014,13 @@ namespace PrinoVex.ExportImportMigration
                 if (File.Exists(filePath))
                 {
                     m_objLogFile.Error("file exists:" + filePath);
-                    dtag = new Serialization();
+                    dtag = new SerializationImport();
 
                     txtServerName.AutoCompleteSource = AutoCompleteSource.CustomSource;
                     txtServerName.AutoCompleteMode = AutoCompleteMode.SuggestAppend;
                     AutoCompleteStringCollection srcSrv = new AutoCompleteStringCollection();
 
-                    dtag = new Serialization();
+                    dtag = new SerializationImport();
                     using (StreamReader reader = new StreamReader(filePath))
                     {
                         dtag.StrSrzServerName = reader.ReadLine();

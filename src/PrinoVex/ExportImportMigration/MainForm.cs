@@ -7,10 +7,8 @@ using System.Threading;
 using System.Reflection;
 using System.Resources;
 using System.Management;
-using PrinoVex.ExportImport.Demo;
 using PrinoVex.Gadgets;
 using PrinoVex.UIFramework;
-using PrinoVex.ThunderBirdMsg;
 using PrinoVex.ExportImport.Demo.Lic;
 namespace PrinoVex.ExportImportMigration
 {

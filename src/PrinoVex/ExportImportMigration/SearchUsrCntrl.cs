@@ -119,7 +119,6 @@ namespace PrinoVex.ExportImportMigration
                 trvSearch.Nodes.Add(listDomainNodes);
                 trvSearch.CheckBoxes = true;
                 btnNext.Enabled = false;
-                btnSearch.Enabled = false;
             }
             catch (Exception)
             {
@@ -231,7 +230,7 @@ namespace PrinoVex.ExportImportMigration
             objSearchManager.CancelSearch(CancelWhileRunning);
 
             // signal searching thread to start searching process
-            SearchNotification.SearchNotifier.SearchEvent.Set();
+            SearchNotification.SearchNotifier.dataAvailable.Set();
         }
         # endregion
 
@@ -368,10 +367,9 @@ namespace PrinoVex.ExportImportMigration
                             slctd = true;
                             string hostname = dgvFiles.Rows[rwcnt].Cells[1].Value.ToString();
                             // Cell 2 holds the file name and cell 3 the path, as filled by
-                            // invokeUpdateGridView, so filePath and fileName here receive each
-                            // other's value.
-                            string filePath = dgvFiles.Rows[rwcnt].Cells[2].Value.ToString();
-                            string fileName = dgvFiles.Rows[rwcnt].Cells[3].Value.ToString();
+                            // invokeUpdateGridView.
+                            string fileName = dgvFiles.Rows[rwcnt].Cells[2].Value.ToString();
+                            string filePath = dgvFiles.Rows[rwcnt].Cells[3].Value.ToString();
                             string fileSize = dgvFiles.Rows[rwcnt].Cells[4].Value.ToString();
 
                             FileEntry item = new FileEntry(filePath, fileName, fileSize);
@@ -571,7 +569,7 @@ namespace PrinoVex.ExportImportMigration
             // cancelling are dropped.
             if (!SearchManager.searchCancelEvt.WaitOne(0))
             {
-                string chkDuplicate = filepath + ";" + HostName;
+                string chkDuplicate = filepath + "\\" + filename + ";" + HostName;
                 // Never empty, because the ";" separator is always present.
                 if (!string.IsNullOrEmpty(chkDuplicate))
                 {
