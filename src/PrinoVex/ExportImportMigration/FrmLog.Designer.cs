@@ -25,7 +25,7 @@ namespace PrinoVex.ExportImportMigration
             this.Controls.Add(this.txtLog);
             this.Controls.Add(this.btnClose);
             this.Name = "FrmLog";
-            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Load += new System.EventHandler(this.FrmLog_Load);
         }
     }

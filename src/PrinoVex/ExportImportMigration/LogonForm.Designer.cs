@@ -39,7 +39,7 @@ namespace PrinoVex.ExportImportMigration
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "LogonForm";
-            this.StartPosition = FormStartPosition.CenterParent;
+            this.StartPosition = FormStartPosition.CenterScreen;
         }
 
         /// <summary>Adds a caption and its text box on row iRow.</summary>

@@ -87,6 +87,8 @@ namespace PrinoVex.ExportImportMigration
 			this.contentPanel.Name = "contentPanel";
 			this.mainTableLayout.ColumnCount = 1;
 			this.mainTableLayout.RowCount = 1;
+			this.mainTableLayout.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
+			this.mainTableLayout.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 100F));
 			this.mainTableLayout.Controls.Add(this.contentPanel, 0, 0);
 			this.mainTableLayout.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.mainTableLayout.Name = "mainTableLayout";
@@ -104,6 +106,7 @@ namespace PrinoVex.ExportImportMigration
 			// 
 			this.tableLayoutPanel1.ColumnCount = 1;
 			this.tableLayoutPanel1.RowCount = 4;
+			this.tableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
 			this.tableLayoutPanel1.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.AutoSize));
 			this.tableLayoutPanel1.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 60F));
 			this.tableLayoutPanel1.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.AutoSize));

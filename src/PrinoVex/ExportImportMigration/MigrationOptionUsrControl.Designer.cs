@@ -13,6 +13,7 @@ namespace PrinoVex.ExportImportMigration
             this.rdbExport = new System.Windows.Forms.RadioButton();
             this.rdbImport = new System.Windows.Forms.RadioButton();
             this.btnNext = new System.Windows.Forms.Button();
+            this.Size = new System.Drawing.Size(600, 390);
             this.lblTitle.AutoSize = true;
             this.lblTitle.Font = new System.Drawing.Font("Microsoft Sans Serif", 11F, System.Drawing.FontStyle.Bold);
             this.lblTitle.Location = new System.Drawing.Point(24, 24);
@@ -36,7 +37,6 @@ namespace PrinoVex.ExportImportMigration
             this.Controls.Add(this.rdbImport);
             this.Controls.Add(this.btnNext);
             this.Name = "MigrationOptionUsrControl";
-            this.Size = new System.Drawing.Size(600, 390);
         }
     }
 }

@@ -92,7 +92,7 @@ namespace PrinoVex.Gadgets
                 frmKey.Text = caption;
                 frmKey.ClientSize = new Size(324, 100);
                 frmKey.FormBorderStyle = FormBorderStyle.FixedDialog;
-                frmKey.StartPosition = FormStartPosition.CenterParent;
+                frmKey.StartPosition = FormStartPosition.CenterScreen;
                 frmKey.Controls.AddRange(new Control[] { new Label() { Text = "Product key:", Location = new Point(12, 10), AutoSize = true }, txtKey, btnOk, btnCancel });
                 frmKey.AcceptButton = btnOk;
                 frmKey.CancelButton = btnCancel;
