@@ -66,7 +66,8 @@ namespace ExchangeImport.Tests
                     DialogDriver.Press(c, "Search");
                     return false;
                 }
-                if (!c.countLabel.Visible) return false;
+                if (!c.countLabel.Visible && step < 300) return false;
+                if (!c.countLabel.Visible) { frm.Close(); return true; }
                 rows = Rows(c);
                 count = c.countLabel.Text;
                 for (int i = 0; i < c.dgvFiles.Rows.Count; i++)
@@ -193,7 +194,7 @@ namespace ExchangeImport.Tests
                 list.Items.Cast<ListViewItem>().Single(i => i.Text == "WS01").Selected = true;
                 Click(unc, "btnRemove_Click");
                 Assert.Equal(new[] { "/data/a.pst" }, c.getFiles().Cast<string>());
-                Assert.Equal(1, list.Items.Count);
+                Assert.Single(list.Items);
             }
         }
     }

@@ -987,6 +987,8 @@ namespace MailboxExport
                         DataGridViewRowCollection addRows = statusReport.grdvwComplete.Rows;
                         addRows.Add(new object[] { sMBName, mailItemCount.ToString(), contactsItemCount.ToString(), calenderItemCount.ToString(), journalItemCount.ToString(), tasksItemCount.ToString(), notesItemCount.ToString() });
                         statusReport.grdvwCurrent.Rows.Remove(row);
+                        // The collection changed, so the walk must not go on.
+                        break;
                     }
                 }
             }

@@ -102,8 +102,10 @@ namespace PrinoVex
                         m_added += files.Length;
                     m_notifier.AddSearchResult(ref group);
                 }
+                // links and junctions are left out: they lead back into folders already walked
                 foreach (string sub in Directory.GetDirectories(dir))
-                    Walk(machine, sub);
+                    if ((File.GetAttributes(sub) & FileAttributes.ReparsePoint) == 0)
+                        Walk(machine, sub);
             }
             catch (Exception ex)
             {
@@ -148,6 +150,8 @@ namespace PrinoVex
             }
             catch (Exception ex)
             {
+                // the search window is gone (closed during the search): let the notifier end
+                Globals.RunState.IsEnabled = true;
                 AppLogger.LogException("SearchManager", "EndIfDone", ex);
             }
         }

@@ -18,6 +18,7 @@ namespace PrinoVex.ExportImportMigration
             this.pnlButtons = new Panel();
             this.btnRemove = new Button();
             this.btnFinish = new Button();
+            this.Size = new Size(780, 500);
             this.lblTitle.Dock = DockStyle.Top;
             this.lblTitle.Text = "The selected PST files will be added to the import:";
             this.lvFiles.Columns.Add("Host Name", 120);
@@ -37,14 +38,13 @@ namespace PrinoVex.ExportImportMigration
             this.btnFinish.Name = "btnFinish";
             this.btnFinish.Text = "Finish";
             this.btnFinish.Click += new System.EventHandler(this.btnFinish_Click);
+            this.pnlButtons.Size = new Size(780, 40);
             this.pnlButtons.Controls.AddRange(new Control[] { this.btnRemove, this.btnFinish });
             this.pnlButtons.Dock = DockStyle.Bottom;
-            this.pnlButtons.Height = 40;
             this.Controls.Add(this.lvFiles);
             this.Controls.Add(this.lblTitle);
             this.Controls.Add(this.pnlButtons);
             this.Name = "SearchUNCcntrl";
-            this.Size = new Size(780, 500);
         }
     }
 }

@@ -9,6 +9,7 @@ namespace PrinoVex.ExportImportMigration
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
+            this.Size = new Size(780, 500);
             this.panel1 = new Panel();
             this.panel2 = new Panel();
             this.btnCancel = new Button();
@@ -153,15 +154,14 @@ namespace PrinoVex.ExportImportMigration
             this.btnCopy.Name = "btnCopy";
             this.btnCopy.Text = "Exit";
             this.btnCopy.Click += new System.EventHandler(this.button4_Click);
+            this.panel2.Size = new Size(780, 40);
             this.panel2.Controls.AddRange(new Control[] { this.lblfilesearch, this.progressBar, this.countLabel, this.btnSearch, this.btnCancel, this.btnNext, this.btnCopy });
             this.panel2.Dock = DockStyle.Bottom;
-            this.panel2.Height = 40;
             this.Controls.Add(this.panel1);
             this.Controls.Add(this.splitter1);
             this.Controls.Add(this.trvSearch);
             this.Controls.Add(this.panel2);
             this.Name = "SearchUsrCntrl";
-            this.Size = new Size(780, 500);
         }
     }
 }
