@@ -35,7 +35,7 @@ namespace PrinoVex.ExportImportMigration
         /// </summary>
         private Hashtable chkSelected;
         /// <summary>
-        /// Keys are "filepath;hostname" for every row added since the last search, so the same file
+        /// Keys are "folder\filename;hostname" for every row added since the last search, so the same file
         /// reported twice by the search appears only once.
         /// </summary>
         private Hashtable RowDel;
