@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -12,16 +11,67 @@ namespace ExchangeImport.Tests
     /// <summary>Export of mailboxes to PST files: log-on, mailbox tree and counts, options, PstExporter.</summary>
     public class ExportTests
     {
-        /// <summary>Runs Export of the options step for alice and waits for the status window's OK.</summary>
-        static StatusReport Export(string destination, Action<UsrCntl_DateFilter> options = null)
+        /// <summary>A main form's export view, reached as a user does: migration options' Next with Export chosen; the server typed.</summary>
+        static ExportToPstUsrCntrl ExportView(MainForm form)
         {
-            var step = new UsrCntl_DateFilter(new ArrayList { "alice" }, null, true, TestSupport.Server);
+            form.Show();
+            TestSupport.Call(form.contentPanel.Controls[0], "btnNext_Click", null, EventArgs.Empty);
+            TestSupport.Field<TextBox>(form.m_ExprttopstUC, "txtServerName").Text = TestSupport.Server;
+            return form.m_ExprttopstUC;
+        }
+
+        /// <summary>Log On, answered in LogonForm with the administrator and the password; returns the messages shown.</summary>
+        static string[] LogOn(ExportToPstUsrCntrl view, string password)
+        {
+            using (DialogDriver driver = new DialogDriver(f =>
+            {
+                var dialog = f as LogonForm;
+                if (dialog == null) return DialogDriver.IsMessageBox(f) && DialogDriver.Press(f, "OK");
+                dialog.txtUserName.Text = TestSupport.AdminDn;
+                dialog.txtPassword.Text = password;
+                dialog.txtDomainName.Text = TestSupport.Domain;
+                dialog.btnOk.PerformClick();
+                return true;
+            }))
+            {
+                TestSupport.Call(view, "btnLogOn_Click", null, EventArgs.Empty);
+                return driver.Messages.ToArray();
+            }
+        }
+
+        /// <summary>Logs on, selects and ticks alice and goes Next to the options step.</summary>
+        static UsrCntl_DateFilter OptionsStep(MainForm form, ExportToPstUsrCntrl view)
+        {
+            Assert.Empty(LogOn(view, TestSupport.AdminPassword));
+            TreeView tree = TestSupport.Field<TreeView>(view, "treeView1");
+            TreeNode alice = tree.Nodes[0].Nodes.Cast<TreeNode>().First(n => n.Text == "alice");
+            tree.SelectedNode = alice;
+            alice.Checked = true;
+            TestSupport.Call(view, "btn_Next_Click", null, EventArgs.Empty);
+            return form.m_DatefilterUC;
+        }
+
+        /// <summary>The options step's Export; waits for a new status window's OK and the step's return.</summary>
+        static StatusReport Export(ExportToPstUsrCntrl view, UsrCntl_DateFilter step, string destination)
+        {
+            StatusReport before = TestSupport.Field<StatusReport>(view, "m_objStatusReport"), report = null;
             step.txtDestination.Text = destination;
-            if (options != null) options(step);
             TestSupport.Call(step, "btnExport_Click", null, EventArgs.Empty);
-            StatusReport report = TestSupport.Field<StatusReport>(step, "m_objStatusReport");
-            Assert.True(TestSupport.PumpUntil(() => report.btnOk.Enabled, 60));
+            Assert.True(TestSupport.PumpUntil(() => (report = TestSupport.Field<StatusReport>(view, "m_objStatusReport")) != before
+                && report.btnOk.Enabled && step.Enabled, 60));
             return report;
+        }
+
+        /// <summary>Exports alice from a new main form with the options that the test sets.</summary>
+        static StatusReport ExportAlice(string destination, Action<UsrCntl_DateFilter> options)
+        {
+            using (MainForm form = new MainForm { m_flg_Close = 1 })
+            {
+                ExportToPstUsrCntrl view = ExportView(form);
+                UsrCntl_DateFilter step = OptionsStep(form, view);
+                options(step);
+                return Export(view, step, destination);
+            }
         }
 
         static RDOFolder OpenPst(string file)
@@ -57,22 +107,62 @@ namespace ExchangeImport.Tests
             return row.Cells.Cast<DataGridViewCell>().Select(c => c.Value.ToString()).ToArray();
         }
 
+        static int Recoverable(RDOFolder folder)
+        {
+            return folder.DeletedItems.Count + folder.Folders.Sum(f => Recoverable(f));
+        }
+
         [Fact]
-        public void ExportWritesMailboxToPstAndNumbersASecondFile()
+        public void ExportFromTheMainWindowWritesTheMailboxToPstAndNumbersASecondFile()
+        {
+            TestSupport.FreshExchange();
+            var session = new RDOSession();
+            RDOMail note = OpenMailbox(session).GetDefaultFolder(rdoDefaultFolders.olFolderNotes).Items.Add();
+            note.Subject = "Second note";
+            note.Save();
+            session.Logoff();
+            string destination = TestSupport.NewFolder();
+
+            using (MainForm form = new MainForm { m_flg_Close = 1 })
+            {
+                ExportToPstUsrCntrl view = ExportView(form);
+                TreeView tree = TestSupport.Field<TreeView>(view, "treeView1");
+                Assert.Equal(new[] { "Unable to connect, please provide appropriate credentials." }, LogOn(view, "wrong"));
+                Assert.Empty(tree.Nodes[0].Nodes);
+
+                UsrCntl_DateFilter step = OptionsStep(form, view);
+                Assert.Equal("CORP.EXAMPLE.COM", tree.Nodes[0].Text);
+                Assert.Equal(new[] { "alice", "bob" }, tree.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text).OrderBy(s => s).ToArray());
+                Func<string, string> label = name => TestSupport.Field<Label>(view, name).Text;
+                Assert.Equal(new[] { "alice", "9", "6", "1", "1", "1", "2" },
+                    new[] { "labRunningFrom", "labFolders", "labEmail", "labContact", "labCalendar", "labJournal", "labNotes" }.Select(label).ToArray());
+                Assert.True(TestSupport.Field<Label>(view, "label22").Visible);
+                Assert.Same(step, form.contentPanel.Controls.Cast<Control>().Single());
+
+                StatusReport report = Export(view, step, destination);
+                Assert.Equal("Completed Successfully.", report.toolStripStatusLabel1.Text);
+                Assert.Equal(0, report.grdvwCurrent.Rows.Count);
+                Assert.Equal(new[] { "alice", "6", "1", "1", "1", "1", "2" }, Row(report.grdvwComplete.Rows.Cast<DataGridViewRow>().Single()));
+                string[] mailbox = Describe(OpenMailbox(new RDOSession()).IPMRootFolder);
+                Assert.Equal(9, mailbox.Length);
+                RDOFolder pst = OpenPst(Path.Combine(destination, "alice.pst"));
+                Assert.Equal(mailbox, Describe(pst));
+                Assert.Equal(0, Recoverable(pst));
+
+                Export(view, step, destination);
+                Assert.Equal(mailbox, Describe(OpenPst(Path.Combine(destination, "alice(1).pst"))));
+            }
+        }
+
+        [Fact]
+        public void AMailboxThatCannotBeOpenedEndsAsAnErrorRow()
         {
             TestSupport.FreshExchange();
             string destination = TestSupport.NewFolder();
-            StatusReport report = Export(destination);
-
-            Assert.Equal("Completed Successfully.", report.toolStripStatusLabel1.Text);
+            StatusReport report = ExportAlice(destination, step => Environment.SetEnvironmentVariable("EXCHANGE_ROOT", TestSupport.NewFolder()));
+            Assert.Equal(new[] { "alice", "Error", "Error", "Error", "Error", "Error", "Error" }, Row(report.grdvwComplete.Rows.Cast<DataGridViewRow>().Single()));
             Assert.Equal(0, report.grdvwCurrent.Rows.Count);
-            Assert.Equal(new[] { "alice", "6", "1", "1", "1", "1", "1" }, Row(report.grdvwComplete.Rows[0]));
-            string[] mailbox = Describe(OpenMailbox(new RDOSession()).IPMRootFolder);
-            Assert.Equal(9, mailbox.Length);
-            Assert.Equal(mailbox, Describe(OpenPst(Path.Combine(destination, "alice.pst"))));
-
-            Export(destination);
-            Assert.Equal(mailbox, Describe(OpenPst(Path.Combine(destination, "alice(1).pst"))));
+            Assert.Equal("Completed Successfully.", report.toolStripStatusLabel1.Text);
         }
 
         [Fact]
@@ -80,7 +170,7 @@ namespace ExchangeImport.Tests
         {
             TestSupport.FreshExchange();
             string destination = TestSupport.NewFolder();
-            StatusReport report = Export(destination, step =>
+            StatusReport report = ExportAlice(destination, step =>
             {
                 step.chkDateFilter.Checked = true;
                 step.dtpFrom.Value = new DateTime(2025, 2, 11, 15, 0, 0);
@@ -100,7 +190,7 @@ namespace ExchangeImport.Tests
             TestSupport.FreshExchange();
             string destination = TestSupport.NewFolder();
             string[] mailBefore = Describe(OpenMailbox(new RDOSession()).IPMRootFolder, true);
-            Export(destination, step => { step.chkDeletedItems.Checked = true; step.chkDeleteAfterExport.Checked = true; });
+            ExportAlice(destination, step => { step.chkDeletedItems.Checked = true; step.chkDeleteAfterExport.Checked = true; });
 
             RDOFolder pst = OpenPst(Path.Combine(destination, "alice.pst"));
             Assert.Equal("Old newsletter", Child(pst, "Dumpster", "Inbox").Items.Cast<RDOMail>().Single().Subject);
@@ -108,58 +198,6 @@ namespace ExchangeImport.Tests
             RDOStore source = OpenMailbox(new RDOSession());
             Assert.All(Describe(source.IPMRootFolder, true), s => Assert.EndsWith("|", s));
             Assert.Equal(0, Child(source.IPMRootFolder, "Inbox").DeletedItems.Count);
-        }
-
-        [Fact]
-        public void LogOnListsMailUsersAndRefusesAWrongPassword()
-        {
-            TestSupport.FreshExchange();
-            var session = new RDOSession();
-            RDOMail note = OpenMailbox(session).GetDefaultFolder(rdoDefaultFolders.olFolderNotes).Items.Add();
-            note.Subject = "Second note";
-            note.Save();
-            session.Logoff();
-
-            var host = new Form();
-            var view = new ExportToPstUsrCntrl(null, false) { Dock = DockStyle.Fill };
-            host.Controls.Add(view);
-            host.Show();
-            TestSupport.Field<TextBox>(view, "txtServerName").Text = TestSupport.Server;
-            TreeView tree = TestSupport.Field<TreeView>(view, "treeView1");
-            Func<string, DialogDriver> logOn = password => new DialogDriver(f =>
-            {
-                var dialog = f as LogonForm;
-                if (dialog == null) return DialogDriver.IsMessageBox(f) && DialogDriver.Press(f, "OK");
-                dialog.txtUserName.Text = TestSupport.AdminDn;
-                dialog.txtPassword.Text = password;
-                dialog.txtDomainName.Text = TestSupport.Domain;
-                dialog.btnOk.PerformClick();
-                return true;
-            });
-            try
-            {
-                using (DialogDriver driver = logOn("wrong"))
-                {
-                    TestSupport.Call(view, "btnLogOn_Click", null, EventArgs.Empty);
-                    Assert.Equal(new[] { "Unable to connect, please provide appropriate credentials." }, driver.Messages);
-                }
-                Assert.Empty(tree.Nodes[0].Nodes);
-
-                using (logOn(TestSupport.AdminPassword))
-                    TestSupport.Call(view, "btnLogOn_Click", null, EventArgs.Empty);
-                Assert.Equal("CORP.EXAMPLE.COM", tree.Nodes[0].Text);
-                Assert.Equal(new[] { "alice", "bob" }, tree.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text).OrderBy(s => s).ToArray());
-
-                tree.SelectedNode = tree.Nodes[0].Nodes.Cast<TreeNode>().First(n => n.Text == "alice");
-                Func<string, string> label = name => TestSupport.Field<Label>(view, name).Text;
-                Assert.Equal(new[] { "alice", "9", "6", "1", "1", "1", "2" },
-                    new[] { "labRunningFrom", "labFolders", "labEmail", "labContact", "labCalendar", "labJournal", "labNotes" }.Select(label).ToArray());
-                Assert.True(TestSupport.Field<Label>(view, "label22").Visible);
-            }
-            finally
-            {
-                host.Dispose();
-            }
         }
     }
 }

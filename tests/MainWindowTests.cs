@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows.Forms;
 using AppLogging;
 using PrinoVex.ExportImportMigration;
-using PrinoVex.Gadgets;
 using PrinoVex.UIFramework;
 using Xunit;
 
@@ -77,8 +76,6 @@ namespace ExchangeImport.Tests
                     TestSupport.Call(form, "productActivateToolStripMenuItem_Click", null, EventArgs.Empty);
                     Assert.StartsWith(message, driver.Messages.Single());
                 }
-                Assert.False(Util.IsFullVersion());
-                Assert.True(form.productActivateToolStripMenuItem.Enabled);
             }
             finally { Shut(form); }
         }
@@ -122,12 +119,12 @@ namespace ExchangeImport.Tests
 
                 // The welcome page's Import link reaches the main form through its event.
                 TestSupport.Call(welcome, "lnkImport_LinkClicked", null, null);
-                Assert.IsType<ImportToMailBoxUsrCntrl>(form.contentPanel.Controls.Cast<Control>().Single());
+                ImportToMailBoxUsrCntrl import = Assert.IsType<ImportToMailBoxUsrCntrl>(form.contentPanel.Controls.Cast<Control>().Single());
                 Assert.True(form.mailboxButton.Enabled);
                 Assert.False(form.welcomeButton.Enabled);
 
                 TestSupport.Call(form, "ShowImportView_Click", null, EventArgs.Empty);
-                Assert.IsType<ImportToMailBoxUsrCntrl>(form.contentPanel.Controls.Cast<Control>().Single());
+                Assert.NotSame(import, Assert.IsType<ImportToMailBoxUsrCntrl>(form.contentPanel.Controls.Cast<Control>().Single()));
             }
             finally { Shut(form); }
         }

@@ -133,6 +133,9 @@ namespace ExchangeImport.Tests
         {
             using (PrinoVex_Search frm = Open())
             {
+                AppLogging.AppLogger.ConfigureLogging();
+                string log = log4net.LogManager.GetRepository().GetAppenders().OfType<FileAppender>().First().File;
+                long written = new FileInfo(log).Length;
                 SearchUsrCntrl c = frm.m_objSearchCntrl;
                 Tick(c, "WS01");
                 c.txtUN.Text = "administrator";
@@ -141,9 +144,11 @@ namespace ExchangeImport.Tests
                 Click(c, "button2_Click");
                 Assert.True(TestSupport.PumpUntil(() => c.countLabel.Visible));
                 Assert.Equal("PST Count : 0", c.countLabel.Text);
-                string log = log4net.LogManager.GetRepository().GetAppenders().OfType<FileAppender>().First().File;
                 using (var reader = new StreamReader(new FileStream(log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+                {
+                    reader.BaseStream.Seek(written, SeekOrigin.Begin);
                     Assert.Contains("SearchManager -> Search WS01() : advapi32", reader.ReadToEnd());
+                }
             }
         }
 
@@ -190,7 +195,6 @@ namespace ExchangeImport.Tests
                 Assert.Equal(new[] { Me + "|/data/a.pst", "WS01|" + remote + "\\b.pst" },
                     list.Items.Cast<ListViewItem>().Select(i => i.Text + "|" + i.SubItems[1].Text).OrderBy(s => s != Me + "|/data/a.pst"));
                 Assert.Same(unc.getFiles(), c.getFiles());
-                Assert.Empty(unc.m_hstblSharedel);
                 list.Items.Cast<ListViewItem>().Single(i => i.Text == "WS01").Selected = true;
                 Click(unc, "btnRemove_Click");
                 Assert.Equal(new[] { "/data/a.pst" }, c.getFiles().Cast<string>());

@@ -154,7 +154,6 @@ namespace MailboxExport
             // session before the sessions log off and the COM references are released.
             try
             {
-                statusReport.Invoke(new MethodInvoker(delegate() { addInitialRow(migsourceMbox); }));
                 isDumspster = isDumpster;
                 migDestMailBox = migsourceMbox;
                 // This argument is stored in SourceEmailAddress. It becomes the second argument of
@@ -752,11 +751,11 @@ namespace MailboxExport
         /// <param name="mailbox">string</param>
         private void addInitialRow(string mailbox)
         {
-            // Adds the mailbox row with a pending image in each of the six status columns. Column
+            // Adds the mailbox row with a pending image in each of the five status columns. Column
             // 0 holds the mailbox name that the update methods match on.
             try
             {
-                statusReport.grdvwCurrent.Rows.Add(mailbox, PrinoVex.ImportMigration.Properties.Resources.PendingBitmap(), PrinoVex.ImportMigration.Properties.Resources.PendingBitmap(), PrinoVex.ImportMigration.Properties.Resources.PendingBitmap(), PrinoVex.ImportMigration.Properties.Resources.PendingBitmap(), PrinoVex.ImportMigration.Properties.Resources.PendingBitmap(), PrinoVex.ImportMigration.Properties.Resources.PendingBitmap());
+                statusReport.grdvwCurrent.Rows.Add(mailbox, PrinoVex.ImportMigration.Properties.Resources.PendingBitmap(), PrinoVex.ImportMigration.Properties.Resources.PendingBitmap(), PrinoVex.ImportMigration.Properties.Resources.PendingBitmap(), PrinoVex.ImportMigration.Properties.Resources.PendingBitmap(), PrinoVex.ImportMigration.Properties.Resources.PendingBitmap());
             }
             catch (Exception ex)
             {

@@ -30,7 +30,7 @@ namespace Redemption
         /// <summary>The folder's recoverable (soft deleted) items.</summary>
         public RDODeletedItems DeletedItems { get; private set; }
 
-        /// <summary>Copies the folder with its items, deleted items and subfolders under the destination;
+        /// <summary>Copies the folder with its items and subfolders under the destination (not its recoverable items);
         /// a folder of the same name there receives the contents instead of a second folder.</summary>
         public RDOFolder CopyTo(RDOFolder DestinationFolder)
         {
@@ -43,7 +43,6 @@ namespace Redemption
                 DestinationFolder.folders.Add(copy);
             }
             foreach (var i in items.ToList()) i.Clone(copy, copy.items);
-            foreach (var i in deleted.ToList()) i.Clone(copy, copy.deleted);
             foreach (var f in folders.ToList()) f.CopyTo(copy);
             return copy;
         }

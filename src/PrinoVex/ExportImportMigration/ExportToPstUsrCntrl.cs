@@ -901,6 +901,37 @@ namespace PrinoVex.ExportImportMigration
             }
         }        
 
+        /// <summary>
+        /// Runs on the export thread with the status window that the exporters report to. Each
+        /// mailbox's row is added before its PstExporter writes the PST; the status members run on
+        /// the window's thread through their delegates.
+        /// </summary>
+        internal void exportMailboxes(StatusReport p_objStatusReport, string[] p_arrMailboxes, MailboxExport.PstExporter[] p_arrExporters, string p_strDestination, string p_strServer, bool p_bDeletedItems)
+        {
+            try
+            {
+                m_objStatusReport = p_objStatusReport;
+                for (int i = 0; i < p_arrMailboxes.Length; i++)
+                {
+                    m_objStatusReport.Invoke(new AddInitialRowDelegate(addInitialRow), p_arrMailboxes[i]);
+                    p_arrExporters[i].ConvertMailboxToPst(p_arrMailboxes[i], p_strDestination, p_strServer, p_bDeletedItems);
+                }
+
+                // A row still in the current grid belongs to a mailbox whose export failed.
+                if ((int)m_objStatusReport.Invoke(new CheckDataGridStatus(checkDataGridStatus)) > 0)
+                {
+                    m_objStatusReport.Invoke(new AddPendingRowsToFinalReport(addErrorRowsToFinalGridView));
+                }
+                m_objStatusReport.Invoke(new EnableOkBtn(enableStatusOkBtn));
+                m_objStatusReport.Invoke(new EnableForm(enableParentForm));
+            }
+            catch (Exception ex)
+            {
+                m_objLogFile.Error("ExportToPstUsrCntrl class exportMailboxes() : " + ex.Message);
+                m_objLogFile.Error("Stack Strace ::" + ex.StackTrace);
+            }
+        }
+
         private void setVisibleTrue()
         {
             label6.Visible = true;

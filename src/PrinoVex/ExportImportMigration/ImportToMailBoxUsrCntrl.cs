@@ -216,11 +216,13 @@ namespace PrinoVex.ExportImportMigration
                     string strName = mailboxName(strPst);
                     RDOSession objSession = new RDOSession();
                     objSession.LogonExchangeMailbox(strName, objOptions.ServerName);
-                    RDOPstStore objPstStore = objSession.Stores.AddPSTStore(strPst, 1, strName);
+                    // The mailbox is the session's store that is not a public folder store; the PST
+                    // store is added after this, so it is not a candidate.
                     RDOFolder objTarget = null;
                     foreach (RDOStore objStore in objSession.Stores)
-                        if (objStore.Name == "Mailbox - " + strName)
+                        if (!objStore.Name.Contains("Public Folders"))
                             objTarget = objStore.IPMRootFolder;
+                    RDOPstStore objPstStore = objSession.Stores.AddPSTStore(strPst, 1, strName);
                     ArrayList arrFolders = new ArrayList();
                     foreach (RDOFolder objFolder in objPstStore.IPMRootFolder.Folders)
                         arrFolders.Add(objFolder);

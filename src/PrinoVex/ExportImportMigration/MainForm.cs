@@ -7,6 +7,7 @@ using System.Threading;
 using System.Reflection;
 using System.Resources;
 using System.Management;
+using PrinoVex.ExportImport.Demo;
 using PrinoVex.Gadgets;
 using PrinoVex.UIFramework;
 using PrinoVex.ExportImport.Demo.Lic;

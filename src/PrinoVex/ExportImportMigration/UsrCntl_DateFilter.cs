@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Globalization;
-using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using log4net;
@@ -23,7 +22,6 @@ namespace PrinoVex.ExportImportMigration
         MainForm m_objMainForm;
         bool m_bIsDemoVersion;
         string m_strServer;
-        StatusReport m_objStatusReport;
 
         public UsrCntl_DateFilter(ArrayList p_arrMailboxes, MainForm p_objMainForm, bool p_bIsDemoVersion, string p_strServer)
         {
@@ -86,19 +84,18 @@ namespace PrinoVex.ExportImportMigration
                     MessageBox.Show("Please select the destination folder.", Ui.AlertContext.AlertCaption, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     return;
                 }
-                Directory.CreateDirectory(strDestination);
-                m_objStatusReport = new StatusReport();
-                m_objStatusReport.Show();
+                StatusReport objStatusReport = new StatusReport();
+                objStatusReport.Show();
 
                 // The exporters take their options here, on the UI thread; the thread only runs them.
                 string[] arrMailboxes = (string[])m_arrMailboxes.ToArray(typeof(string));
                 PstExporter[] arrExporters = new PstExporter[arrMailboxes.Length];
                 for (int i = 0; i < arrMailboxes.Length; i++)
-                    arrExporters[i] = createExporter();
+                    arrExporters[i] = createExporter(objStatusReport);
                 bool bDeletedItems = chkDeletedItems.Checked;
                 this.Enabled = false;
 
-                Thread objThread = new Thread(delegate() { exportMailboxes(arrMailboxes, arrExporters, strDestination, bDeletedItems); });
+                Thread objThread = new Thread(delegate() { exportMailboxes(objStatusReport, arrMailboxes, arrExporters, strDestination, bDeletedItems); });
                 objThread.IsBackground = true;
                 objThread.Start();
             }
@@ -109,9 +106,9 @@ namespace PrinoVex.ExportImportMigration
             }
         }
 
-        private PstExporter createExporter()
+        private PstExporter createExporter(StatusReport p_objStatusReport)
         {
-            PstExporter objExporter = new PstExporter(m_objStatusReport);
+            PstExporter objExporter = new PstExporter(p_objStatusReport);
             objExporter.ExportContacts = chkContacts.Checked;
             objExporter.ExportCalendar = chkCalendar.Checked;
             objExporter.ExportJournal = chkJournal.Checked;
@@ -129,39 +126,20 @@ namespace PrinoVex.ExportImportMigration
             return objExporter;
         }
 
-        private void exportMailboxes(string[] arrMailboxes, PstExporter[] arrExporters, string strDestination, bool bDeletedItems)
+        /// <summary>
+        /// The export thread: the export view runs the export and its status window, then this
+        /// step is enabled again.
+        /// </summary>
+        private void exportMailboxes(StatusReport p_objStatusReport, string[] arrMailboxes, PstExporter[] arrExporters, string strDestination, bool bDeletedItems)
         {
             try
             {
-                for (int i = 0; i < arrMailboxes.Length; i++)
-                    arrExporters[i].ConvertMailboxToPst(arrMailboxes[i], strDestination, m_strServer, bDeletedItems);
-                m_objStatusReport.Invoke(new ExportToPstUsrCntrl.EnableOkBtn(exportCompleted));
+                m_objMainForm.m_ExprttopstUC.exportMailboxes(p_objStatusReport, arrMailboxes, arrExporters, strDestination, m_strServer, bDeletedItems);
+                this.Invoke(new MethodInvoker(delegate() { this.Enabled = true; }));
             }
             catch (Exception ex)
             {
                 m_objLogFile.Error("UsrCntl_DateFilter class exportMailboxes() : " + ex.Message);
-                m_objLogFile.Error("Stack Strace ::" + ex.StackTrace);
-            }
-        }
-
-        /// <summary>
-        /// Runs on the UI thread once all mailboxes are done: a row still in progress failed, and
-        /// moves to the completed grid as "Error".
-        /// </summary>
-        private void exportCompleted()
-        {
-            try
-            {
-                foreach (DataGridViewRow row in m_objStatusReport.grdvwCurrent.Rows)
-                    m_objStatusReport.grdvwComplete.Rows.Add(row.Cells[0].Value.ToString(), "Error", "Error", "Error", "Error", "Error", "Error");
-                m_objStatusReport.grdvwCurrent.Rows.Clear();
-                m_objStatusReport.btnOk.Enabled = true;
-                m_objStatusReport.toolStripStatusLabel1.Text = "Completed Successfully.";
-                this.Enabled = true;
-            }
-            catch (Exception ex)
-            {
-                m_objLogFile.Error("UsrCntl_DateFilter class exportCompleted() : " + ex.Message);
                 m_objLogFile.Error("Stack Strace ::" + ex.StackTrace);
             }
         }
