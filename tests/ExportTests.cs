@@ -163,6 +163,13 @@ namespace ExchangeImport.Tests
             Assert.Equal(new[] { "alice", "Error", "Error", "Error", "Error", "Error", "Error" }, Row(report.grdvwComplete.Rows.Cast<DataGridViewRow>().Single()));
             Assert.Equal(0, report.grdvwCurrent.Rows.Count);
             Assert.Equal("Completed Successfully.", report.toolStripStatusLabel1.Text);
+
+            // A PST that cannot be created stops the export before the mailbox is touched.
+            TestSupport.FreshExchange();
+            string[] before = Describe(OpenMailbox(new RDOSession()).IPMRootFolder);
+            report = ExportAlice(Path.Combine(destination, "missing"), step => step.chkDeleteAfterExport.Checked = true);
+            Assert.Equal(new[] { "alice", "Error", "Error", "Error", "Error", "Error", "Error" }, Row(report.grdvwComplete.Rows.Cast<DataGridViewRow>().Single()));
+            Assert.Equal(before, Describe(OpenMailbox(new RDOSession()).IPMRootFolder));
         }
 
         [Fact]
@@ -198,6 +205,44 @@ namespace ExchangeImport.Tests
             RDOStore source = OpenMailbox(new RDOSession());
             Assert.All(Describe(source.IPMRootFolder, true), s => Assert.EndsWith("|", s));
             Assert.Equal(0, Child(source.IPMRootFolder, "Inbox").DeletedItems.Count);
+        }
+
+        [Fact]
+        public void DeleteAfterExportKeepsItemsThatCouldNotBeWritten()
+        {
+            TestSupport.FreshExchange();
+            var session = new RDOSession();
+            RDOFolder inbox = OpenMailbox(session).GetDefaultFolder(rdoDefaultFolders.olFolderInbox);
+            foreach (string subject in new[] { "Board posting", "Board draft" })
+            {
+                RDOMail post = inbox.Items.Add("IPM.Post");
+                post.Subject = subject;
+                post.ReceivedTime = new DateTime(2025, 3, 1);
+                post.Save();
+            }
+            inbox.Items.Cast<RDOMail>().Single(m => m.Subject == "Board draft").Delete();
+            session.Logoff();
+            // Such items are written through a temporary file, which a folder of its name blocks.
+            string blocker = Path.Combine(Application.StartupPath, "import.msg");
+            Directory.CreateDirectory(blocker);
+            try
+            {
+                string destination = TestSupport.NewFolder();
+                ExportAlice(destination, step =>
+                {
+                    step.chkDeleteAfterExport.Checked = true;
+                    step.chkDateFilter.Checked = true;
+                    step.dtpFrom.Value = new DateTime(2025, 1, 1);
+                    step.dtpTo.Value = new DateTime(2025, 12, 31);
+                });
+                inbox = Child(OpenMailbox(new RDOSession()).IPMRootFolder, "Inbox");
+                Assert.Equal(new[] { "Board posting", "Welcome to Corp" }, inbox.Items.Cast<RDOMail>().Select(m => m.Subject).OrderBy(s => s));
+
+                ExportAlice(destination, step => { step.chkDeletedItems.Checked = true; step.chkDeleteAfterExport.Checked = true; });
+                inbox = Child(OpenMailbox(new RDOSession()).IPMRootFolder, "Inbox");
+                Assert.Equal("Board draft", inbox.DeletedItems.Cast<RDOMail>().Single().Subject);
+            }
+            finally { Directory.Delete(blocker); }
         }
     }
 }

@@ -1,4 +1,6 @@
 using System;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using AppLogging;
@@ -39,9 +41,13 @@ namespace ExchangeImport.Tests
         }
 
         [Fact]
-        public void ExitAnsweredNoKeepsTheWindow()
+        public void ExitAsksAndYesClosesOnlyThisWindow()
         {
             MainForm form = Open();
+            // Another program of the same name, as a second instance is.
+            string other = Path.Combine(TestSupport.NewFolder(), typeof(MainForm).Assembly.GetName().Name);
+            Process.Start("cp", "/bin/sleep " + other).WaitForExit();
+            Process instance = Process.Start(other, "60");
             try
             {
                 using (DialogDriver driver = DialogDriver.Answer("No"))
@@ -51,6 +57,28 @@ namespace ExchangeImport.Tests
                 }
                 Assert.True(form.Visible);
                 Assert.False(form.IsDisposed);
+
+                using (DialogDriver driver = DialogDriver.Answer("Yes"))
+                    TestSupport.Call(form, "exitButton_Click", null, EventArgs.Empty);
+                Assert.False(form.Visible);
+                Assert.False(instance.WaitForExit(500));
+            }
+            finally
+            {
+                if (!instance.HasExited) instance.Kill();
+                Shut(form);
+            }
+        }
+
+        [Fact]
+        public void SupportWithoutTheBrowserKeepsTheWindow()
+        {
+            MainForm form = Open();
+            try
+            {
+                // The tests' PATH has no IExplore.exe.
+                TestSupport.Call(form, "supportButton_Click", null, EventArgs.Empty);
+                Assert.True(form.Visible);
             }
             finally { Shut(form); }
         }

@@ -97,7 +97,38 @@ namespace ExchangeImport.Tests
                 string[] hosts = domain.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
                 foreach (string host in new[] { Me, "EXCH01", "WS01" }) Assert.Contains(host, hosts);
                 domain.Checked = true;
-                Assert.Equal(hosts, TestSupport.Field<ArrayList>(frm.m_objSearchCntrl, "listSearchMachine").Cast<string>());
+                ArrayList chosen = TestSupport.Field<ArrayList>(frm.m_objSearchCntrl, "listSearchMachine");
+                Assert.Equal(hosts, chosen.Cast<string>());
+
+                // Unticking one host unticks the domain and leaves the other hosts chosen.
+                domain.Nodes.Cast<TreeNode>().Single(n => n.Text == "WS01").Checked = false;
+                Assert.False(domain.Checked);
+                Assert.Equal(hosts.Where(h => h != "WS01"), chosen.Cast<string>());
+                Assert.Equal(hosts.Length - 1, domain.Nodes.Cast<TreeNode>().Count(n => n.Checked));
+            }
+        }
+
+        [Fact]
+        public void NotifierPassesOverQueuedNamesAndHandsOnResults()
+        {
+            SearchManager.searchCancelEvt.Reset();
+            Globals.RunState.IsEnabled = false;
+            var notifier = new SearchNotification.SearchNotifier();
+            var found = new System.Collections.Concurrent.ConcurrentQueue<string>();
+            notifier.ResultFound += (store, subject, size, date) => found.Enqueue(store + "|" + subject + "|" + size + "|" + date);
+            try
+            {
+                notifier.StorePstList(new ArrayList { "Mailbox - alice" });
+                SearchResultGroup group = new SearchResultGroup { StoreName = Me };
+                group.Items.Add(new SearchFileEntry("a.pst", "/data", 3000));
+                notifier.AddSearchResult(ref group);
+                Assert.True(TestSupport.PumpUntil(() => found.Count > 0, 10));
+                Assert.Equal(new[] { Me + "|a.pst|2 KB|/data" }, found);
+            }
+            finally
+            {
+                Globals.RunState.IsEnabled = true;
+                SearchNotification.SearchNotifier.dataAvailable.Set();
             }
         }
 

@@ -22,23 +22,25 @@ namespace DomainDiscovery
             try
             {
                 string dirPath = "LDAP://" + strServer;
-                DirectoryEntry AD = new DirectoryEntry(dirPath);
-                DirectorySearcher searcher = new DirectorySearcher(AD);
-                searcher.Filter = "(objectClass=computer)";
-                foreach (SearchResult result in searcher.FindAll())
+                using (DirectoryEntry AD = new DirectoryEntry(dirPath))
+                using (DirectorySearcher searcher = new DirectorySearcher(AD))
                 {
-                    string strNameSplitAD = null;
-                    string[] hostName = null;
-                    // The entry Name has the form "CN=host", so the part after the '=' is the host
-                    // name.
-                    strNameSplitAD = result.GetDirectoryEntry().Name.ToString();
+                    searcher.Filter = "(objectClass=computer)";
+                    using (SearchResultCollection results = searcher.FindAll())
+                    foreach (SearchResult result in results)
+                    {
+                        string strNameSplitAD = null;
+                        string[] hostName = null;
+                        // The entry Name has the form "CN=host", so the part after the '=' is the host
+                        // name.
+                        strNameSplitAD = result.GetDirectoryEntry().Name.ToString();
 
-                    hostName = strNameSplitAD.Split('=');
-                    // The result of ToUpper is thrown away, so names keep the case stored in the
-                    // directory.
-                    hostName[1].ToUpper();
+                        hostName = strNameSplitAD.Split('=');
+                        // Names are upper-cased, whatever case the directory stores.
+                        hostName[1] = hostName[1].ToUpper();
 
-                    strComputerName = strComputerName + hostName[1].ToString() + ",";
+                        strComputerName = strComputerName + hostName[1].ToString() + ",";
+                    }
                 }
             }
             catch (Exception exp)
@@ -57,20 +59,23 @@ namespace DomainDiscovery
             try
             {
                 string dirPath = "LDAP://" + strDomain;
-                DirectoryEntry AD = new DirectoryEntry(dirPath);
-                DirectorySearcher searcher = new DirectorySearcher(AD);
-                searcher.Filter = "(ObjectClass=computer)";
-
-                foreach (SearchResult result in searcher.FindAll())
+                using (DirectoryEntry AD = new DirectoryEntry(dirPath))
+                using (DirectorySearcher searcher = new DirectorySearcher(AD))
                 {
-                    string strNameSplitAD = null;
-                    string[] hostName = null;
-                    strNameSplitAD = result.GetDirectoryEntry().Name.ToString();
+                    searcher.Filter = "(ObjectClass=computer)";
 
-                    hostName = strNameSplitAD.Split('=');
-                    hostName[1].ToUpper();
+                    using (SearchResultCollection results = searcher.FindAll())
+                    foreach (SearchResult result in results)
+                    {
+                        string strNameSplitAD = null;
+                        string[] hostName = null;
+                        strNameSplitAD = result.GetDirectoryEntry().Name.ToString();
 
-                    hostNamesCollection.Add(hostName[1].ToString());
+                        hostName = strNameSplitAD.Split('=');
+                        hostName[1] = hostName[1].ToUpper();
+
+                        hostNamesCollection.Add(hostName[1].ToString());
+                    }
                 }
             }
             catch (COMException ex)
@@ -96,6 +101,8 @@ namespace DomainDiscovery
         /// <returns>Domain name as string</returns>
         public string GetDomainName()
         {
+            // Built anew on each call.
+            strDomain = null;
             try
             {
                 string HostName = Dns.GetHostName().ToString();
@@ -107,12 +114,9 @@ namespace DomainDiscovery
                 string[] parts = inetIP.Split('.');
                 for (int i = 0; i < parts.Length; i++)
                 {
-                    // Compares values, not positions, so a later label equal to the host label is
-                    // also skipped.
-                    if (parts[i] != parts[0])
+                    // Skips the first label only, the host's.
+                    if (i != 0)
                     {
-                        // strDomain is never cleared, so calling this method twice appends the
-                        // domain onto the earlier result.
                         strDomain = strDomain + parts[i].ToString() + ".";
                     }
                 }

@@ -258,6 +258,9 @@ namespace MailboxExport
             {
                 logger.Error("ExportToPst Class createPst() : " + pstex.Message);
                 logger.Error("Stack Strace ::" + pstex.StackTrace);
+                // Without a PST nothing can be exported, so the mailbox is left untouched and its
+                // row stays pending, which the caller reports as an error.
+                throw;
             }
         }
 
@@ -1168,12 +1171,12 @@ namespace MailboxExport
                     jounal = oDumspter.Folders.Add(rFolder.Name, (int)rdoDefaultFolders.olFolderInbox);
 
                     // With delete after export, each recovered item is removed from the source
-                    // right after it is written to the PST.
+                    // right after it is written to the PST, and kept when writing it failed.
                     foreach (RDOMail rCalMail in itemsDeleted)
                     {
-                        addNewMailToPST(rCalMail, jounal);
+                        bool bCopied = addNewMailToPST(rCalMail, jounal);
 
-                        if (dumFlagExch == 1)
+                        if (dumFlagExch == 1 && bCopied)
                         {
                             rCalMail.Delete(HardDelete);
                         }
@@ -1242,7 +1245,8 @@ namespace MailboxExport
 
                 String subString = null;
 
-                if (useSearchFolder)
+                // The date filter is applied through the search folder, so it needs the search too.
+                if (useSearchFolder || filterByDate)
                 {
                     oSourceMailBoxStore.GetDefaultFolder(rdoDefaultFolders.olFolderNotes);
                     RDOFolder rootFolder = oSourceMailBoxStore.IPMRootFolder;
@@ -1327,9 +1331,9 @@ namespace MailboxExport
                                 rMail.Sent = true;
                                 rMail.Save();
 
-                                addNewMailToPST(rMail, rRDOFolder);
-
-                                rMail.Delete(HardDelete);
+                                // The source item is removed only once its copy is in the PST.
+                                if (addNewMailToPST(rMail, rRDOFolder))
+                                    rMail.Delete(HardDelete);
                             }
                             else
                             {
@@ -1376,7 +1380,8 @@ namespace MailboxExport
         /// </summary>
         /// <param name="rmsg">RDOMail</param>
         /// <param name="sofolder">RDOFolder as reference folder</param>
-        void addNewMailToPST(RDOMail rmsg, RDOFolder sofolder)
+        /// <returns>true when the item was written</returns>
+        bool addNewMailToPST(RDOMail rmsg, RDOFolder sofolder)
         {
             try
             {
@@ -1404,14 +1409,14 @@ namespace MailboxExport
                 {
                     rmsg.CopyTo(foldPerson);
                 }
-
+                return true;
             }
             catch (Exception ex)
             {
                 // Errors are logged and the item is skipped, so one failed message does not stop
                 // the export.
                 logger.Error("ExportToPst    ->  copyMail    ->  " + ex.StackTrace + Environment.NewLine + ex.Message);
-
+                return false;
             }
         }
 

@@ -151,9 +151,8 @@ namespace PrinoVex
                         // still closed by the finally block.
                         if (DuplicateToken(token, 2, ref tokenDuplicate) != 0)
                         {
-                            // Both handles are kept in fields, but the finally block below closes
-                            // them before this method returns. The fields then hold values that
-                            // are already closed.
+                            // Both handles are kept in fields and closed by UndoImpersonation once
+                            // the impersonation has started.
                             _userHandle = token;
                             _userToken = tokenDuplicate;
 
@@ -162,6 +161,8 @@ namespace PrinoVex
                             // process user.
                             tempWindowsIdentity = new WindowsIdentity(tokenDuplicate);
                             _impersonationContext = tempWindowsIdentity.Impersonate();
+                            token = IntPtr.Zero;
+                            tokenDuplicate = IntPtr.Zero;
                         }
                         else
                         {
@@ -180,8 +181,13 @@ namespace PrinoVex
             }
             finally
             {
-                // Runs on both the success and the failure path, so no raw handle from this
-                // attempt outlives the call.
+                // Closes the handles of a failed attempt, and the identity in every case; the
+                // handles of a started impersonation are left to UndoImpersonation.
+                if (tempWindowsIdentity != null)
+                {
+                    tempWindowsIdentity.Dispose();
+                }
+
                 if (token != IntPtr.Zero)
                 {
                     CloseHandle(token);

@@ -6,14 +6,13 @@ namespace SearchNotification
 {
 	/// <summary>
 	/// Queues search results for a background thread that raises ResultFound once per item.
-	/// Producers enqueue under queueLock, while the consumer reads the queue under processLock.
+	/// Producers enqueue and the consumer reads the queue under the same queueLock.
 	/// </summary>
 	class SearchNotifier
 	{
 		private Queue pendingQueue;
 		private ArrayList storeList;
 		private object queueLock = new object();
-		private object processLock = new object();
 		/// <summary>
 		/// Static, so every SearchNotifier instance shares this signal. Nothing shown resets it
 		/// before the consumer loop exits.
@@ -26,7 +25,9 @@ namespace SearchNotification
 			storeList = new ArrayList();
 			AppLogging.AppLogger.ConfigureLogging();
 			// Started from the constructor, so the consumer is waiting before any result is added.
+			// A background thread, so it does not keep the program running once it closes.
 			Thread thrd = new Thread(new ThreadStart(ProcessQueue));
+			thrd.IsBackground = true;
 			thrd.Start();
 		}
 		/// <summary>
@@ -65,7 +66,7 @@ namespace SearchNotification
 				while (dataAvailable.WaitOne()) {
 					if (SearchManager.searchCancelEvt.WaitOne(0))
 						return;
-					lock (processLock) {
+					lock (queueLock) {
 						if (Globals.RunState.IsEnabled)
 							break;
 						// The loop re-reads Count after each Dequeue. With 3 queued groups, i=0
@@ -74,9 +75,10 @@ namespace SearchNotification
 						for (int i = 0; i < pendingQueue.Count; i++) {
 							if (pendingQueue.Count != 0) {
 								Object obj = pendingQueue.Dequeue();
-								// The cast expects a SearchResultGroup. A plain name queued by
-								// StorePstList fails here and is caught by the outer handler,
-								// which ends the thread.
+								// Only a SearchResultGroup carries results. A plain name queued by
+								// StorePstList is passed over.
+								if (!(obj is SearchResultGroup))
+									continue;
 								SearchResultGroup searchNtf = (SearchResultGroup)obj;
 								String strName = searchNtf.StoreName;
 								ArrayList PstMsg = searchNtf.Items;

@@ -224,6 +224,9 @@ namespace PrinoVex.ExportImportMigration
                 treeView1.Nodes.Clear();
 
                 m_objLogFile.Error("rdosession started");
+                // The session of an earlier log-on in this step is closed before it is replaced.
+                if (m_objSession != null)
+                    m_objSession.Logoff();
                 m_objSession = new RDOSessionClass();
 
                 m_objLogFile.Error("rdosession started stmt 1 completed");
@@ -268,14 +271,17 @@ namespace PrinoVex.ExportImportMigration
             int iFailed = 0;
             try
             {
-                DirectoryEntry objDirEntry = new DirectoryEntry("LDAP://" + m_strDSServer, m_strUserName, m_strPwd, AuthenticationTypes.Secure);
-                DirectorySearcher objDirSearch = new DirectorySearcher(objDirEntry);
-                Application.DoEvents();
+                using (DirectoryEntry objDirEntry = new DirectoryEntry("LDAP://" + m_strDSServer, m_strUserName, m_strPwd, AuthenticationTypes.Secure))
+                using (DirectorySearcher objDirSearch = new DirectorySearcher(objDirEntry))
+                {
+                    Application.DoEvents();
 
-                //Accounts and Mailbox-enabled mail-users
-                objDirSearch.Filter = "(&(objectClass=user)(objectcategory=person))";                
+                    //Accounts and Mailbox-enabled mail-users
+                    objDirSearch.Filter = "(&(objectClass=user)(objectcategory=person))";
 
-                SearchResultCollection objSearchResults = objDirSearch.FindAll();
+                    SearchResultCollection objSearchResults = objDirSearch.FindAll();
+                    objSearchResults.Dispose();
+                }
             }
             catch (Exception ex)
             {
@@ -347,7 +353,7 @@ namespace PrinoVex.ExportImportMigration
 
 
                 // These checks match the exact English message text. Any other failure, or a
-                // localized message, is only logged and shows no dialog.
+                // localized message, is shown as it is.
                 if (ex.Message.ToString().Contains("An invalid dn syntax has been specified."))
                 {
                     MessageBox.Show("Invalid folder path.", Ui.AlertContext.AlertCaption, MessageBoxButtons.OK, MessageBoxIcon.Hand);
@@ -362,6 +368,10 @@ namespace PrinoVex.ExportImportMigration
                 {
                     MessageBox.Show(ex.Message, Ui.AlertContext.AlertCaption, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     return;
+                }
+                else
+                {
+                    MessageBox.Show(ex.Message, Ui.AlertContext.AlertCaption, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
             }
 
@@ -707,12 +717,13 @@ namespace PrinoVex.ExportImportMigration
         {
             try
             {
-                m_objSessionNew = new RDOSessionClass();
-
-                if (m_objSessionNew.LoggedOn)
+                // A session left open by an earlier failed read is closed before it is replaced.
+                if (m_objSessionNew != null && m_objSessionNew.LoggedOn)
                 {
                     m_objSessionNew.Logoff();
                 }
+                m_objSessionNew = new RDOSessionClass();
+
                 // A server name set on AlertContext takes precedence over the server typed in this
                 // step when opening the mailbox.
                 if (Ui.AlertContext.ExchangeServerName != "" && Ui.AlertContext.ExchangeServerName != null)
@@ -738,8 +749,8 @@ namespace PrinoVex.ExportImportMigration
                     }
                 }
 
-                // Logoff runs only on success. After an exception the session is left open until
-                // the field is replaced on the next selection.
+                // Logoff runs here only on success. After an exception the session is left open
+                // until the next selection closes it.
                 m_objSessionNew.Logoff();
                 m_objSessionNew = null;
             }

@@ -69,6 +69,8 @@ namespace PrinoVex.ExportImportMigration
 			PrinoVexSplash objspl = new PrinoVexSplash();
 			objspl.Show();
 			objspl.Opacity = 1;
+			// Paints the splash now, since no messages are pumped while the thread sleeps.
+			objspl.Refresh();
 			System.Threading.Thread.Sleep(2000);
 			objspl.Close();
 		}
@@ -122,7 +124,7 @@ namespace PrinoVex.ExportImportMigration
 		}
 		
 		/// <summary>
-		/// m_flg_Close set to anything but 0 skips both the confirmation and the process kill.
+		/// m_flg_Close set to anything but 0 skips the confirmation.
 		/// </summary>
 		void MainForm_FormClosing(object sender, FormClosingEventArgs e)
 		{
@@ -131,10 +133,6 @@ namespace PrinoVex.ExportImportMigration
 					e.Cancel = true;
 					return;
 				}
-				
-				// Kills processes named after this assembly when the user confirms closing, which
-				// can include this one before normal shutdown finishes.
-				Util.FindAndKillProcess(Assembly.GetExecutingAssembly().GetName().Name);
 			}
 		}
 		
@@ -158,6 +156,7 @@ namespace PrinoVex.ExportImportMigration
 		{
 			FrmLog formlog = new FrmLog();
 			formlog.ShowDialog();
+			formlog.Dispose();
 		}
 		
 		/// <summary>
@@ -203,7 +202,11 @@ namespace PrinoVex.ExportImportMigration
 		
 		private void supportButton_Click(object sender, EventArgs e)
 		{
-			Process.Start("IExplore.exe", "http://messenger.example/messenger/support.html");
+			try {
+				Process.Start("IExplore.exe", "http://messenger.example/messenger/support.html");
+			} catch (Exception ex) {
+				AppLogging.AppLogger.LogException("MainForm", "supportButton_Click", ex);
+			}
 		}
 		
 		private void helpButton_Click(object sender, EventArgs e)
@@ -224,9 +227,10 @@ namespace PrinoVex.ExportImportMigration
 		void OpenHelpManual()
 		{
 			try {
-				Process proc = new Process();
-				proc.StartInfo.FileName = Application.StartupPath + "\\ExchangeImportHelpManual.pdf";
-				proc.Start();
+				using (Process proc = new Process()) {
+					proc.StartInfo.FileName = Application.StartupPath + "\\ExchangeImportHelpManual.pdf";
+					proc.Start();
+				}
 			} catch (Exception) {
 			}
 		}

@@ -162,15 +162,17 @@ namespace PrinoVex.ExportImportMigration
                     if (ConfigurationManager.AppSettings["MachinePing"].ToString() == "true")
                     {
                         // Ping.Send takes this timeout in milliseconds, so a host must answer
-                        // within 5 ms to be listed.
-                        int timeOut = 5;
+                        // within a second to be listed.
+                        int timeOut = 1000;
                         PingReply reply = null;
                         String PingStatus = null;
                         try
                         {
-                            Ping pinger = new Ping();
-                            reply = pinger.Send(Hostname, timeOut);
-                            PingStatus = reply.Status.ToString();
+                            using (Ping pinger = new Ping())
+                            {
+                                reply = pinger.Send(Hostname, timeOut);
+                                PingStatus = reply.Status.ToString();
+                            }
                         }
                         catch (Exception EX1)
                         {
@@ -407,8 +409,8 @@ namespace PrinoVex.ExportImportMigration
 
                 SrchFileAfterDel = new ArrayList();
                 SrchFileAfterDel = srchUNCContrl.getFiles();
-                // The share table is kept only when it is empty.
-                if (srchUNCContrl.m_hstblSharedel.Count == 0)
+                // The share table is kept only when the UNC control made shares.
+                if (srchUNCContrl.m_hstblSharedel.Count != 0)
                 {
                     m_hstblShareDel = new Hashtable();
                     m_hstblShareDel = srchUNCContrl.m_hstblSharedel;
@@ -470,11 +472,13 @@ namespace PrinoVex.ExportImportMigration
                 }
                 else if (e.Node.Checked == false)
                 {
-                    // Unchecking one host also unchecks the root, which raises this handler again
-                    // for the root and unchecks every host.
+                    // Unchecking one host also unchecks the root. The handler is detached meanwhile,
+                    // so the root's uncheck does not cascade to the other hosts.
                     if (e.Node.Parent.Checked == true)
                     {
+                        trvSearch.AfterCheck -= trvSearch_AfterCheck;
                         e.Node.Parent.Checked = false;
+                        trvSearch.AfterCheck += trvSearch_AfterCheck;
                     }
 
                     listSearchMachine.Remove(e.Node.Text);
@@ -494,8 +498,10 @@ namespace PrinoVex.ExportImportMigration
         {
             try
             {
-                // Uses the current row rather than e.RowIndex, so any cell click toggles that
-                // row's checkbox.
+                // A click on a column header (row -1) toggles nothing; any other cell click
+                // toggles the checkbox of its row, the current one.
+                if (e.RowIndex < 0)
+                    return;
                 int rowIndex = dgvFiles.CurrentRow.Index;
                 this.dgvFiles.Rows[rowIndex].Selected = true;
 

@@ -104,18 +104,5 @@ namespace PrinoVex.Gadgets
         {
             MessageBox.Show(caption + Environment.NewLine + "Version " + version + Environment.NewLine + url, "About " + caption, MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
-
-        public static void FindAndKillProcess(string name)
-        {
-            try
-            {
-                foreach (Process objProcess in Process.GetProcessesByName(name))
-                    objProcess.Kill();
-            }
-            catch (Exception ex)
-            {
-                AppLogger.LogException("Util", "FindAndKillProcess", ex);
-            }
-        }
     }
 }
