@@ -69,8 +69,8 @@ namespace PrinoVex.ExportImportMigration
 			PrinoVexSplash objspl = new PrinoVexSplash();
 			objspl.Show();
 			objspl.Opacity = 1;
-			// Paints the splash now, since no messages are pumped while the thread sleeps.
-			objspl.Refresh();
+			// Lets the splash paint now, since no messages are pumped while the thread sleeps.
+			Application.DoEvents();
 			System.Threading.Thread.Sleep(2000);
 			objspl.Close();
 		}
