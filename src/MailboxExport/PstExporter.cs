@@ -46,40 +46,40 @@ namespace MailboxExport
         int tasksItemCount = 0;
         int notesItemCount = 0;
         int totalItemCount = 0;
-        string SourceEmailAddress;
+        string exchangeServerName;
         string destpstpath;
-        string migDestMailBox;
-        bool isDumspster;
-        public bool ExportNotes2;
+        string migSourceMailbox;
+        bool isDumpster;
+        public bool exportNotes;
         bool filterByDate;
         string profileName;
         string startDate;
         string endDate;
         bool useSearchFolder;
-        public bool ExportContacts2;
-        public bool ExportJournal2;
-        public bool ExportCalendar2;
-        public bool ExportTasks2;
+        public bool exportContacts;
+        public bool exportJournal;
+        public bool exportCalendar;
+        public bool exportTasks;
         bool deleteAfterExport;
         private Redemption.RDOSession oMailBoxSession;
         private Redemption.RDOPstStore oPSTToAddMB;
         private Redemption.RDOStore oSourceMailBoxStore;
-        private Redemption.RDOFolder oDumspter;
+        private Redemption.RDOFolder oDumpster;
         private Redemption.RDOFolder oDestFolder;
         RDOSession oSessionPublicStore;
         RDOSearchFolder oSearchFolder;
-        RDOFolder jounal;
+        RDOFolder oDumpsterSubFolder;
         Redemption.RDODeletedItems itemsDeleted;
         public static ILog logger = LogManager.GetLogger("ExportToPst class");
         string excludedItems;
 		private Redemption.RDOFolder oAllDestFolders;
         #endregion
         
-        #region newly added
+        #region Properties
         public bool ExportNotes
         {
-            get { return ExportNotes2; }
-            set { ExportNotes2 = value; }
+            get { return exportNotes; }
+            set { exportNotes = value; }
         }
         public bool FilterByDate
         {
@@ -108,23 +108,23 @@ namespace MailboxExport
         }
         public bool ExportContacts
         {
-            get { return ExportContacts2; }
-            set { ExportContacts2 = value; }
+            get { return exportContacts; }
+            set { exportContacts = value; }
         }
         public bool ExportJournal
         {
-            get { return ExportJournal2; }
-            set { ExportJournal2 = value; }
+            get { return exportJournal; }
+            set { exportJournal = value; }
         }
         public bool ExportCalendar
         {
-            get { return ExportCalendar2; }
-            set { ExportCalendar2 = value; }
+            get { return exportCalendar; }
+            set { exportCalendar = value; }
         }
         public bool ExportTasks
         {
-            get { return ExportTasks2; }
-            set { ExportTasks2 = value; }
+            get { return exportTasks; }
+            set { exportTasks = value; }
         }
         public bool DeleteAfterExport
         {
@@ -147,26 +147,26 @@ namespace MailboxExport
         /// <summary>
         /// Exports the given Exchange mailbox into a pst file in the destination folder.
         /// </summary>
-        public void ConvertMailboxToPst(string migsourceMbox, string migDestination, string mbxpassword, bool isDumpster)
+        public void ConvertMailboxToPst(string migsourceMbox, string migDestination, string serverName, bool isDumpster)
         {
             // Order matters: the PST is created and opened first, then the dumpster folder is made
             // inside it, then the mailbox is read into it. The PST is saved and detached from the
             // session before the sessions log off and the COM references are released.
             try
             {
-                isDumspster = isDumpster;
-                migDestMailBox = migsourceMbox;
-                // This argument is stored in SourceEmailAddress. It becomes the second argument of
+                this.isDumpster = isDumpster;
+                migSourceMailbox = migsourceMbox;
+                // This argument is stored in exchangeServerName. It becomes the second argument of
                 // LogonExchangeMailbox unless the value in Ui.AlertContext is set.
-                SourceEmailAddress = mbxpassword;
+                exchangeServerName = serverName;
                 destpstpath = migDestination;
 
                 createPst(migsourceMbox);
-                if (isDumspster)
+                if (isDumpster)
                 {
                     createDumpsterFolder();
                 }
-                logonToExchangeMailbox(migsourceMbox, isDumspster);
+                logonToExchangeMailbox(migsourceMbox, isDumpster);
                 // If saving or detaching the PST fails, the error is logged here and logoff and
                 // release still run.
                 try
@@ -240,16 +240,16 @@ namespace MailboxExport
                 oMailBoxSession = new RDOSession();
                 name = pstName;
 
-                string npp = Path.Combine(destpstpath, name + ".pst");
-                if (File.Exists(npp))
+                string pstPath = Path.Combine(destpstpath, name + ".pst");
+                if (File.Exists(pstPath))
                 {
                     name = getNewPstName(destpstpath, name);
-                    npp = Path.Combine(destpstpath, name + ".pst");
+                    pstPath = Path.Combine(destpstpath, name + ".pst");
                 }
                 // Logs on with all arguments null so the session can host the new PST store before
                 // any mailbox is opened.
                 oMailBoxSession.Logon(null, null, null, null, null, null);
-                oPSTToAddMB = oMailBoxSession.Stores.AddPSTStore(npp, 2, name);
+                oPSTToAddMB = oMailBoxSession.Stores.AddPSTStore(pstPath, 2, name);
                 // Makes sure the standard folder tree exists in the new PST before folders are
                 // copied under IPMRootFolder.
                 oPSTToAddMB.ValidateIPMTree();
@@ -273,7 +273,7 @@ namespace MailboxExport
             {
                 // Deleted items are later copied into sub folders of this one folder, keeping them
                 // apart from the live mail tree.
-                oDumspter = oPSTToAddMB.IPMRootFolder.Folders.Add("Dumpster", 6);
+                oDumpster = oPSTToAddMB.IPMRootFolder.Folders.Add("Dumpster", (int)rdoDefaultFolders.olFolderInbox);
             }
             catch (Exception ex)
             {
@@ -297,7 +297,6 @@ namespace MailboxExport
                 // 99 exist, the loop ends without a break and "name(99)" is returned.
                 for (int i = 1; i < 100; i++)
                 {
-                    newFilename = null;
                     newFilename = pstFileName + "(" + i + ")";
                     if (!File.Exists(Path.Combine(pathvalue, newFilename + ".pst")))
                         break;
@@ -325,7 +324,7 @@ namespace MailboxExport
             // Holds two backslash characters. Each segment then adds one more, so for Inbox the
             // path is three backslashes followed by "Inbox", the same form FindFolder gets once
             // the PST name is removed from FolderPath.
-            string foldername = "\\\\";
+            string folderPath = "\\\\";
 
             try
             {
@@ -340,16 +339,16 @@ namespace MailboxExport
                 {
                     // oDestFolder is cleared before each lookup because FindFolder reports a match
                     // only by setting this field.
-                    oDestFolder = null; string forder = foldersList[foldercounter].ToString();
-                    foldername = foldername + "\\" + forder;
-                    FindFolder(destfolder, forder, foldername);
+                    oDestFolder = null; string folderName = foldersList[foldercounter];
+                    folderPath = folderPath + "\\" + folderName;
+                    FindFolder(destfolder, folderName, folderPath);
          
                     // If no folder with this name and path exists yet, it is created under the
                     // previous level, so missing levels of the source path are filled in one by
                     // one.
                     if (oDestFolder == null)
                     {
-                        oDestFolder = folderInstance.Folders.Add(forder, defaultType);//destination folder                     
+                        oDestFolder = folderInstance.Folders.Add(folderName, defaultType);//destination folder                     
                     }
                     // The next segment is looked up under the folder just found or created.
                     folderInstance = oDestFolder;
@@ -383,24 +382,24 @@ namespace MailboxExport
 
                     gfoldInstance = (RDOFolder2)folderInstance.Folders[foldercounter];//dest folders     
 
-                    String pstname = gfoldInstance.FolderPath;
+                    String subFolderPath = gfoldInstance.FolderPath;
                     // Removes the PST display name from FolderPath and turns "%2F" back into "/",
                     // so the path can be compared with the path built in createFolders.
-                    pstname = pstname.Replace(oPSTToAddMB.Name, "");
-                    pstname = pstname.Replace("%2F", "/");
+                    subFolderPath = subFolderPath.Replace(oPSTToAddMB.Name, "");
+                    subFolderPath = subFolderPath.Replace("%2F", "/");
 
                     if (gfoldInstance.Name.Equals(folderName, StringComparison.OrdinalIgnoreCase)
-                        && pstname.Equals(folderPath, StringComparison.OrdinalIgnoreCase))
+                        && subFolderPath.Equals(folderPath, StringComparison.OrdinalIgnoreCase))
                     {
 
-                        oDestFolder = (RDOFolder)gfoldInstance;
+                        oDestFolder = gfoldInstance;
                         break;
                     }
                     else if (gfoldInstance.Folders.Count > 0)
                     {
                         // A match inside a child sets oDestFolder but does not stop this loop.
                         // Later siblings are still searched and can overwrite it.
-                        FindFolder((RDOFolder)gfoldInstance, folderName, folderPath); //to check with child folders
+                        FindFolder(gfoldInstance, folderName, folderPath); //to check with child folders
                     }
                 }
             }
@@ -414,37 +413,37 @@ namespace MailboxExport
         /// <summary>
         /// Copies contacts from source mailbox to destination pst file
         /// </summary>
-        private void ExportContactsFolder(RDOFolder rCalFolder)
+        private void ExportContactsFolder(RDOFolder rContactFolder)
         {
             try
             {
-                if (ExportContacts2)
+                if (exportContacts)
                 {
                     // Grid rows belong to the UI thread, so status changes go through
                     // statusReport.Invoke.
-                    statusReport.Invoke(new MethodInvoker(delegate() { updateContactsStatus("Processing", migDestMailBox); }));
-                    rCalFolder.CopyTo(oPSTToAddMB.IPMRootFolder);
-                    contactsItemCount += rCalFolder.Items.Count;
+                    statusReport.Invoke(new MethodInvoker(delegate() { updateContactsStatus("Processing", migSourceMailbox); }));
+                    rContactFolder.CopyTo(oPSTToAddMB.IPMRootFolder);
+                    contactsItemCount += rContactFolder.Items.Count;
                 }
 
                 #region dumpster
-                if (isDumspster)
+                if (isDumpster)
                 {
-                    itemsDeleted = rCalFolder.DeletedItems;
+                    itemsDeleted = rContactFolder.DeletedItems;
 
                     contactsItemCount += itemsDeleted.Count;
 
                     // A new folder with the source folder's name is added for each call.
-                    jounal = oDumspter.Folders.Add(rCalFolder.Name, (int)rdoDefaultFolders.olFolderContacts);
+                    oDumpsterSubFolder = oDumpster.Folders.Add(rContactFolder.Name, (int)rdoDefaultFolders.olFolderContacts);
 
-                    foreach (RDOContactItem rCalMail in itemsDeleted)
+                    foreach (RDOContactItem rContactItem in itemsDeleted)
                     {
-                        rCalMail.CopyTo(jounal);
+                        rContactItem.CopyTo(oDumpsterSubFolder);
                     }
                 }
                 #endregion
 
-                statusReport.Invoke(new MethodInvoker(delegate() { updateContactsStatus("Completed", migDestMailBox); }));
+                statusReport.Invoke(new MethodInvoker(delegate() { updateContactsStatus("Completed", migSourceMailbox); }));
             }
             catch (Exception ex)
             {
@@ -460,29 +459,29 @@ namespace MailboxExport
         {
             try
             {
-                if (ExportCalendar2)
+                if (exportCalendar)
                 {
-                    statusReport.Invoke(new MethodInvoker(delegate() { updateCalenderStatus("Processing", migDestMailBox); }));
+                    statusReport.Invoke(new MethodInvoker(delegate() { updateCalenderStatus("Processing", migSourceMailbox); }));
                     rCalFolder.CopyTo(oPSTToAddMB.IPMRootFolder);
                     calenderItemCount = calenderItemCount + rCalFolder.Items.Count;
                 }
 
                 #region dumpster
                 //item deleted storage
-                if (isDumspster)
+                if (isDumpster)
                 {
                     itemsDeleted = rCalFolder.DeletedItems;
                     calenderItemCount = calenderItemCount + itemsDeleted.Count;
-                    jounal = oDumspter.Folders.Add(rCalFolder.Name, (int)rdoDefaultFolders.olFolderCalendar);
+                    oDumpsterSubFolder = oDumpster.Folders.Add(rCalFolder.Name, (int)rdoDefaultFolders.olFolderCalendar);
 
                     foreach (RDOAppointmentItem rCalMail in itemsDeleted)
                     {
-                        rCalMail.CopyTo(jounal);
+                        rCalMail.CopyTo(oDumpsterSubFolder);
                     }
                 }
                 #endregion
 
-                statusReport.Invoke(new MethodInvoker(delegate() { updateCalenderStatus("Completed", migDestMailBox); }));
+                statusReport.Invoke(new MethodInvoker(delegate() { updateCalenderStatus("Completed", migSourceMailbox); }));
             }
             catch (Exception ex)
             {
@@ -498,28 +497,28 @@ namespace MailboxExport
         {
             try
             {
-                if (ExportJournal2)
+                if (exportJournal)
                 {
-                    statusReport.Invoke(new MethodInvoker(delegate() { updateJournalStatus("Processing", migDestMailBox); }));
+                    statusReport.Invoke(new MethodInvoker(delegate() { updateJournalStatus("Processing", migSourceMailbox); }));
                     rJournalFolder.CopyTo(oPSTToAddMB.IPMRootFolder);
                     journalItemCount += rJournalFolder.Items.Count;
                 }
 
                 #region dumpster
-                if (isDumspster)
+                if (isDumpster)
                 {
                     itemsDeleted = rJournalFolder.DeletedItems;
                     journalItemCount += itemsDeleted.Count;
-                    jounal = oDumspter.Folders.Add(rJournalFolder.Name, (int)rdoDefaultFolders.olFolderJournal);
+                    oDumpsterSubFolder = oDumpster.Folders.Add(rJournalFolder.Name, (int)rdoDefaultFolders.olFolderJournal);
 
                     foreach (RDOJournalItem rJournalItem in itemsDeleted)
                     {
-                        rJournalItem.CopyTo(jounal);
+                        rJournalItem.CopyTo(oDumpsterSubFolder);
                     }
                 }
                 #endregion
 
-                statusReport.Invoke(new MethodInvoker(delegate() { updateJournalStatus("Completed", migDestMailBox); }));
+                statusReport.Invoke(new MethodInvoker(delegate() { updateJournalStatus("Completed", migSourceMailbox); }));
             }
             catch (Exception ex)
             {
@@ -535,28 +534,28 @@ namespace MailboxExport
         {
             try
             {
-                if (ExportTasks2)
+                if (exportTasks)
                 {
-                    statusReport.Invoke(new MethodInvoker(delegate() { updateTasksStatus("Processing", migDestMailBox); }));
+                    statusReport.Invoke(new MethodInvoker(delegate() { updateTasksStatus("Processing", migSourceMailbox); }));
                     rTaskFolder.CopyTo(oPSTToAddMB.IPMRootFolder);
                     tasksItemCount += rTaskFolder.Items.Count;
                 }
 
                 #region dumpster
-                if (isDumspster)
+                if (isDumpster)
                 {
                     itemsDeleted = rTaskFolder.DeletedItems;
                     tasksItemCount += itemsDeleted.Count;
-                    jounal = oDumspter.Folders.Add(rTaskFolder.Name, (int)rdoDefaultFolders.olFolderTasks);
+                    oDumpsterSubFolder = oDumpster.Folders.Add(rTaskFolder.Name, (int)rdoDefaultFolders.olFolderTasks);
 
                     foreach (RDOTaskItem rTaskItem in itemsDeleted)
                     {
-                        rTaskItem.CopyTo(jounal);
+                        rTaskItem.CopyTo(oDumpsterSubFolder);
                     }
                 }
                 #endregion
 
-                statusReport.Invoke(new MethodInvoker(delegate() { updateTasksStatus("Completed", migDestMailBox); }));
+                statusReport.Invoke(new MethodInvoker(delegate() { updateTasksStatus("Completed", migSourceMailbox); }));
             }
             catch (Exception ex)
             {
@@ -572,28 +571,28 @@ namespace MailboxExport
         {
             try
             {
-                if (ExportNotes2)
+                if (exportNotes)
                 {
-                    statusReport.Invoke(new MethodInvoker(delegate() { updateNotesStatus("Processing", migDestMailBox); }));
+                    statusReport.Invoke(new MethodInvoker(delegate() { updateNotesStatus("Processing", migSourceMailbox); }));
                     rNoteFolder.CopyTo(oPSTToAddMB.IPMRootFolder);
                     notesItemCount += rNoteFolder.Items.Count;
                 }
 
                 #region dumpster
-                if (isDumspster)
+                if (isDumpster)
                 {
                     itemsDeleted = rNoteFolder.DeletedItems;
                     notesItemCount += itemsDeleted.Count;
-                    jounal = oDumspter.Folders.Add(rNoteFolder.Name, (int)rdoDefaultFolders.olFolderNotes);
+                    oDumpsterSubFolder = oDumpster.Folders.Add(rNoteFolder.Name, (int)rdoDefaultFolders.olFolderNotes);
 
                     foreach (RDONoteItem rNoteItem in itemsDeleted)
                     {
-                        rNoteItem.CopyTo(jounal);
+                        rNoteItem.CopyTo(oDumpsterSubFolder);
                     }
                 }
                 #endregion
 
-                statusReport.Invoke(new MethodInvoker(delegate() { updateNotesStatus("Completed", migDestMailBox); }));
+                statusReport.Invoke(new MethodInvoker(delegate() { updateNotesStatus("Completed", migSourceMailbox); }));
             }
             catch (Exception ex)
             {
@@ -607,8 +606,8 @@ namespace MailboxExport
         /// </summary>
         /// <param name="processingFolder">RDOFolder</param>
         /// <param name="destFolder">RDOFolder</param>
-        /// <param name="isDumspster">Boolean</param>
-        private void getSubFolderItemCount(RDOFolder processingFolder, RDOFolder destFolder, bool isDumspster)
+        /// <param name="isDumpster">Boolean</param>
+        private void getSubFolderItemCount(RDOFolder processingFolder, RDOFolder destFolder, bool isDumpster)
         {
             try
             {
@@ -623,30 +622,30 @@ namespace MailboxExport
                         case ContactItemType:
                             contactsItemCount += rFolder.Items.Count;
 
-                            if (isDumspster)
+                            if (isDumpster)
                             {
                                 itemsDeleted = rFolder.DeletedItems;
 
                                 contactsItemCount += itemsDeleted.Count;//ITEMS in DELETED ITEMS
 
-                                refFolder = (oDumspter.Folders.Add(rFolder.Name, (int)rdoDefaultFolders.olFolderContacts));
+                                refFolder = (oDumpster.Folders.Add(rFolder.Name, (int)rdoDefaultFolders.olFolderContacts));
 
-                                foreach (RDOContactItem rCalMail in itemsDeleted)
+                                foreach (RDOContactItem rContactItem in itemsDeleted)
                                 {
-                                    rCalMail.CopyTo(refFolder);
+                                    rContactItem.CopyTo(refFolder);
                                 }
                             }
                             break;
                         case AppointmentItemType:
                             calenderItemCount += rFolder.Items.Count;
 
-                            if (isDumspster)
+                            if (isDumpster)
                             {
                                 itemsDeleted = rFolder.DeletedItems;
 
                                 calenderItemCount += itemsDeleted.Count;
 
-                                refFolder = (oDumspter.Folders.Add(rFolder.Name, (int)rdoDefaultFolders.olFolderCalendar));
+                                refFolder = (oDumpster.Folders.Add(rFolder.Name, (int)rdoDefaultFolders.olFolderCalendar));
 
                                 foreach (RDOAppointmentItem rCalMail in itemsDeleted)
                                 {
@@ -657,59 +656,59 @@ namespace MailboxExport
                         case JournalItemType:
                             journalItemCount += rFolder.Items.Count;
 
-                            if (isDumspster)
+                            if (isDumpster)
                             {
                                 itemsDeleted = rFolder.DeletedItems;
 
                                 journalItemCount += itemsDeleted.Count;
 
-                                refFolder = (oDumspter.Folders.Add(rFolder.Name, (int)rdoDefaultFolders.olFolderJournal));
+                                refFolder = (oDumpster.Folders.Add(rFolder.Name, (int)rdoDefaultFolders.olFolderJournal));
 
-                                foreach (RDOJournalItem rCalMail in itemsDeleted)
+                                foreach (RDOJournalItem rJournalItem in itemsDeleted)
                                 {
-                                    rCalMail.CopyTo(refFolder);
+                                    rJournalItem.CopyTo(refFolder);
                                 }
                             }
                             break;
                         case TaskItemType:
                             tasksItemCount += rFolder.Items.Count;
 
-                            if (isDumspster)
+                            if (isDumpster)
                             {
                                 itemsDeleted = rFolder.DeletedItems;
 
                                 tasksItemCount += itemsDeleted.Count;
 
-                                refFolder = (oDumspter.Folders.Add(rFolder.Name, (int)rdoDefaultFolders.olFolderTasks));
+                                refFolder = (oDumpster.Folders.Add(rFolder.Name, (int)rdoDefaultFolders.olFolderTasks));
 
-                                foreach (RDOTaskItem rCalMail in itemsDeleted)
+                                foreach (RDOTaskItem rTaskItem in itemsDeleted)
                                 {
-                                    rCalMail.CopyTo(refFolder);
+                                    rTaskItem.CopyTo(refFolder);
                                 }
                             }
                             break;
                         case NoteItemType:
                             notesItemCount += rFolder.Items.Count;
 
-                            if (isDumspster)
+                            if (isDumpster)
                             {
                                 itemsDeleted = rFolder.DeletedItems;
 
                                 notesItemCount += itemsDeleted.Count;
 
-                                refFolder = oDumspter.Folders.Add(rFolder.Name, (int)rdoDefaultFolders.olFolderNotes);
+                                refFolder = oDumpster.Folders.Add(rFolder.Name, (int)rdoDefaultFolders.olFolderNotes);
 
-                                foreach (RDONoteItem rCalMail in itemsDeleted)
+                                foreach (RDONoteItem rNoteItem in itemsDeleted)
                                 {
-                                    rCalMail.CopyTo(refFolder);
+                                    rNoteItem.CopyTo(refFolder);
                                 }
                             }
                             break;
                         case MailItemType:
-                            // When items are deleted after export, the count gathered by recuress
+                            // When items are deleted after export, the count gathered by deleteItemsRecursively
                             // replaces the mail count, because those items were already counted
                             // before being deleted.
-                            if (dumFlagExch == 1)
+                            if (deleteAfterExportFlag == 1)
                                 mailItemCount = totalItemCount;
 
                             // After ExportMails has run, the search folder count already covers
@@ -717,7 +716,7 @@ namespace MailboxExport
                             if (isNoteExcludeProcess != 1)
                                 mailItemCount += rFolder.Items.Count;
 
-                            if (isDumspster)
+                            if (isDumpster)
                             {
 
                                 itemsDeleted = rFolder.DeletedItems;
@@ -726,9 +725,9 @@ namespace MailboxExport
 
                                 refFolder = destFolder.Folders.Add(rFolder.Name, (int)rdoDefaultFolders.olFolderInbox);
 
-                                foreach (RDOMail rCalMail in itemsDeleted)
+                                foreach (RDOMail rDeletedMail in itemsDeleted)
                                 {
-                                    rCalMail.CopyTo(refFolder);
+                                    rDeletedMail.CopyTo(refFolder);
                                 }
                             }
                             break;
@@ -737,7 +736,7 @@ namespace MailboxExport
                     // above.
                     if (rFolder.Folders.Count > 0)
                     {
-                        getSubFolderItemCount(rFolder, refFolder, isDumspster);
+                        getSubFolderItemCount(rFolder, refFolder, isDumpster);
                     }
                 }
             }
@@ -773,8 +772,8 @@ namespace MailboxExport
         /// Updates the mails status column of the mailbox row.
         /// </summary>
         /// <param name="value"></param>
-        /// <param name="msgRTstatus"></param>
-        private void updateMailsStatus(string value, String msgRTstatus)
+        /// <param name="mailbox"></param>
+        private void updateMailsStatus(string value, String mailbox)
         {
             // Column 1 is mail. The other update methods use 2 contacts, 3 calendar, 4 journal, 5
             // tasks and 6 notes. A value other than "Processing" or "Completed" leaves the cell
@@ -784,7 +783,7 @@ namespace MailboxExport
                 foreach (DataGridViewRow row in statusReport.grdvwCurrent.Rows)
                 {
                     // Rows are matched by mailbox name, so every row with that name is updated.
-                    if (row.Cells[0].Value.ToString() == msgRTstatus)
+                    if (row.Cells[0].Value.ToString() == mailbox)
                     {
                         switch (value)
                         {
@@ -810,14 +809,14 @@ namespace MailboxExport
         /// Updates the contacts status column of the mailbox row.
         /// </summary>
         /// <param name="value"></param>
-        /// <param name="msgRTstatus"></param>
-        private void updateContactsStatus(string value, String msgRTstatus)
+        /// <param name="mailbox"></param>
+        private void updateContactsStatus(string value, String mailbox)
         {
             try
             {
                 foreach (DataGridViewRow row in statusReport.grdvwCurrent.Rows)
                 {
-                    if (row.Cells[0].Value.ToString() == msgRTstatus)
+                    if (row.Cells[0].Value.ToString() == mailbox)
                     {
                         switch (value)
                         {
@@ -843,14 +842,14 @@ namespace MailboxExport
         /// Updates the calendar status column of the mailbox row.
         /// </summary>
         /// <param name="value"></param>
-        /// <param name="msgRTstatus"></param>
-        private void updateCalenderStatus(string value, String msgRTstatus)
+        /// <param name="mailbox"></param>
+        private void updateCalenderStatus(string value, String mailbox)
         {
             try
             {
                 foreach (DataGridViewRow row in statusReport.grdvwCurrent.Rows)
                 {
-                    if (row.Cells[0].Value.ToString() == msgRTstatus)
+                    if (row.Cells[0].Value.ToString() == mailbox)
                     {
                         switch (value)
                         {
@@ -876,14 +875,14 @@ namespace MailboxExport
         /// Updates the journal status column of the mailbox row.
         /// </summary>
         /// <param name="value"></param>
-        /// <param name="msgRTstatus"></param>
-        private void updateJournalStatus(string value, String msgRTstatus)
+        /// <param name="mailbox"></param>
+        private void updateJournalStatus(string value, String mailbox)
         {
             try
             {
                 foreach (DataGridViewRow row in statusReport.grdvwCurrent.Rows)
                 {
-                    if (row.Cells[0].Value.ToString() == msgRTstatus)
+                    if (row.Cells[0].Value.ToString() == mailbox)
                     {
                         switch (value)
                         {
@@ -909,14 +908,14 @@ namespace MailboxExport
         /// Updates the tasks status column of the mailbox row.
         /// </summary>
         /// <param name="value"></param>
-        /// <param name="msgRTstatus"></param>
-        private void updateTasksStatus(string value, String msgRTstatus)
+        /// <param name="mailbox"></param>
+        private void updateTasksStatus(string value, String mailbox)
         {
             try
             {
                 foreach (DataGridViewRow row in statusReport.grdvwCurrent.Rows)
                 {
-                    if (row.Cells[0].Value.ToString() == msgRTstatus)
+                    if (row.Cells[0].Value.ToString() == mailbox)
                     {
                         switch (value)
                         {
@@ -942,14 +941,14 @@ namespace MailboxExport
         /// Updates the notes status column of the mailbox row.
         /// </summary>
         /// <param name="value"></param>
-        /// <param name="msgRTstatus"></param>
-        private void updateNotesStatus(string value, String msgRTstatus)
+        /// <param name="mailbox"></param>
+        private void updateNotesStatus(string value, String mailbox)
         {
             try
             {
                 foreach (DataGridViewRow row in statusReport.grdvwCurrent.Rows)
                 {
-                    if (row.Cells[0].Value.ToString() == msgRTstatus)
+                    if (row.Cells[0].Value.ToString() == mailbox)
                     {
                         switch (value)
                         {
@@ -1011,7 +1010,7 @@ namespace MailboxExport
 
         #endregion    
     
-        int dumFlagExch = 0;
+        int deleteAfterExportFlag = 0;
         int isNoteExcludeProcess = 0;
 
         /// <summary>
@@ -1020,19 +1019,19 @@ namespace MailboxExport
         /// =>Calls Export mails, contacts and calendar
         /// </summary>
         /// <param name="mailFrom">string</param>
-        /// <param name="isDumspster">bool</param>
-        private void logonToExchangeMailbox(string mailFrom, bool isDumspster)
+        /// <param name="isDumpster">bool</param>
+        private void logonToExchangeMailbox(string mailFrom, bool isDumpster)
         {
             // Reset for every mailbox, so delete after export applies only when deleteAfterExport
             // is set for this run.
-            dumFlagExch = 0;
+            deleteAfterExportFlag = 0;
             try
             {
                 int mailFolderFlag = 0;
 
                 if (deleteAfterExport)
                 {
-                    dumFlagExch = 1;
+                    deleteAfterExportFlag = 1;
                 }
 
                 oSessionPublicStore = new RDOSession();
@@ -1046,7 +1045,7 @@ namespace MailboxExport
                 }
                 else
                 {
-                    oSessionPublicStore.LogonExchangeMailbox(mailFrom, SourceEmailAddress); //Logon to mailbox
+                    oSessionPublicStore.LogonExchangeMailbox(mailFrom, exchangeServerName); //Logon to mailbox
                 }
                 int flag = 0;
                 foreach (RDOStore rMailBox in oSessionPublicStore.Stores)
@@ -1061,7 +1060,7 @@ namespace MailboxExport
 
                         //Search folder
 
-                        RDOFolder rMailBox1 = oSourceMailBoxStore.SearchRootFolder;
+                        RDOFolder rSearchRootFolder = oSourceMailBoxStore.SearchRootFolder;
                         // Any earlier "Mail Migration" search folder is deleted first so the new
                         // one is created with that name and begins with no old criteria.
                         foreach (RDOFolder rFolder in oSourceMailBoxStore.SearchRootFolder.Folders)
@@ -1069,7 +1068,7 @@ namespace MailboxExport
                             if(rFolder.Name.Contains("Mail Migration"))
                                 rFolder.Delete();
                         }
-                        oSearchFolder = rMailBox1.Folders.AddSearchFolder("Mail Migration", null);
+                        oSearchFolder = rSearchRootFolder.Folders.AddSearchFolder("Mail Migration", null);
 
                         oAllDestFolders = oSourceMailBoxStore.IPMRootFolder;
 
@@ -1100,17 +1099,17 @@ namespace MailboxExport
                             // their deleted items copied, whatever their type.
                             if (rFolder.Folders.Count > 0)
                             {
-                                getSubFolderItemCount(rFolder, jounal, isDumspster);
+                                getSubFolderItemCount(rFolder, oDumpsterSubFolder, isDumpster);
                             }
                         }
 
                         // The default folders are handled after the folder walk, each on its own.
                         // Each method checks its own export flag.
-                        RDOFolder rCalFolder = oSourceMailBoxStore.GetDefaultFolder(rdoDefaultFolders.olFolderContacts);//get Contacts
-                        ExportContactsFolder(rCalFolder);
+                        RDOFolder rContactFolder = oSourceMailBoxStore.GetDefaultFolder(rdoDefaultFolders.olFolderContacts);//get Contacts
+                        ExportContactsFolder(rContactFolder);
 
-                        RDOFolder rMailFolder = oSourceMailBoxStore.GetDefaultFolder(rdoDefaultFolders.olFolderCalendar);//get Calendar
-                        ExportCalendarFolder(rMailFolder);
+                        RDOFolder rCalFolder = oSourceMailBoxStore.GetDefaultFolder(rdoDefaultFolders.olFolderCalendar);//get Calendar
+                        ExportCalendarFolder(rCalFolder);
 
                         RDOFolder rJournalFolder = oSourceMailBoxStore.GetDefaultFolder(rdoDefaultFolders.olFolderJournal);//get Journals
                         ExportJournalFolder(rJournalFolder);
@@ -1144,41 +1143,41 @@ namespace MailboxExport
             try
             {
                 // Without delete after export, the folder is copied and its item count added. With
-                // it, recuress deletes and counts the source items after the copy, so the count is
+                // it, deleteItemsRecursively deletes and counts the source items after the copy, so the count is
                 // taken before they are removed.
-                if (dumFlagExch == 0)
+                if (deleteAfterExportFlag == 0)
                 {
                     rFolder.CopyTo(oPSTToAddMB.IPMRootFolder);
                     mailItemCount = mailItemCount + rFolder.Items.Count;
 
                 }
-                if (dumFlagExch == 1)
+                if (deleteAfterExportFlag == 1)
                 {
                     rFolder.CopyTo(oPSTToAddMB.IPMRootFolder);
-                    recuress(rFolder);
+                    deleteItemsRecursively(rFolder);
 
 
                 }
 
                 #region Dumpster
                 //item deleted storage
-                if (isDumspster)
+                if (isDumpster)
                 {
                     itemsDeleted = rFolder.DeletedItems;
 
                     mailItemCount = mailItemCount + itemsDeleted.Count;
 
-                    jounal = oDumspter.Folders.Add(rFolder.Name, (int)rdoDefaultFolders.olFolderInbox);
+                    oDumpsterSubFolder = oDumpster.Folders.Add(rFolder.Name, (int)rdoDefaultFolders.olFolderInbox);
 
                     // With delete after export, each recovered item is removed from the source
                     // right after it is written to the PST, and kept when writing it failed.
-                    foreach (RDOMail rCalMail in itemsDeleted)
+                    foreach (RDOMail rDeletedMail in itemsDeleted)
                     {
-                        bool bCopied = addNewMailToPST(rCalMail, jounal);
+                        bool bCopied = addNewMailToPST(rDeletedMail, oDumpsterSubFolder);
 
-                        if (dumFlagExch == 1 && bCopied)
+                        if (deleteAfterExportFlag == 1 && bCopied)
                         {
-                            rCalMail.Delete(HardDelete);
+                            rDeletedMail.Delete(HardDelete);
                         }
                     }
                 }
@@ -1195,7 +1194,7 @@ namespace MailboxExport
         /// Deletes all items of the folder and of its sub folders recursively, counting them
         /// </summary>
         /// <param name="rFolder"></param>
-        private void recuress(RDOFolder rFolder)
+        private void deleteItemsRecursively(RDOFolder rFolder)
         {
             try
             {
@@ -1211,7 +1210,7 @@ namespace MailboxExport
                 }
                 foreach (RDOFolder rSubFolder in rFolder.Folders)
                 {
-                    recuress(rSubFolder);
+                    deleteItemsRecursively(rSubFolder);
                 }
 
             }
@@ -1254,36 +1253,36 @@ namespace MailboxExport
                     // criteria are set and the search is started.
                     iterateMailboxFolders(rootFolder);
 
-                    String subString1 = null;
+                    String dateRestriction = null;
                     if (filterByDate)
                     {
-                        subString1 = "((ReceivedTime>= '" + escapeSqlValue(startDate) + "')   and  ( ReceivedTime <= '" + escapeSqlValue(endDate) + "'))";
+                        dateRestriction = "((ReceivedTime>= '" + escapeSqlValue(startDate) + "')   and  ( ReceivedTime <= '" + escapeSqlValue(endDate) + "'))";
                     }
                     else
                     {
-                        subString1 = null;
+                        dateRestriction = null;
                         startDate = null;
                         endDate = null;
                     }
 
                     excludedItems = System.Configuration.ConfigurationManager.AppSettings["CompactMessageClass"];
-                    string[] lArray = excludedItems.Split(',');
+                    string[] excludedClasses = excludedItems.Split(',');
                   
                     // With the setting "A,B" this builds "[MessageClass] <>A AND [MessageClass]
                     // <>B AND ". The values are used as written, so any quoting must be part of
                     // the setting itself.
-                    foreach (var iItem in lArray)
+                    foreach (var excludedClass in excludedClasses)
                     {
-                        subString = subString + "[MessageClass] <>" + iItem + " AND ";
+                        subString = subString + "[MessageClass] <>" + excludedClass + " AND ";
                     }
 
                     // Removes the last "AND " (four characters), leaving a trailing space that
                     // does not affect the SQL.
                     subString = subString.Substring(0, subString.Length - 4);
 
-                    if (subString1 != null)
+                    if (dateRestriction != null)
                     {
-                        subString = subString + " AND " + subString1;
+                        subString = subString + " AND " + dateRestriction;
                     }
 
                     oSearchFolder.SearchCriteria.AsSQL = subString;
@@ -1302,44 +1301,44 @@ namespace MailboxExport
 
                     // Walks from the last item down, because hard deleting items during the loop
                     // shrinks the result and shifts later indexes.
-                    for (int iClass = oSearchItemsCount; iClass > 0; iClass--)
+                    for (int itemIndex = oSearchItemsCount; itemIndex > 0; itemIndex--)
                     {
                         // A failure on one item is logged and the loop moves on to the next item.
                         try
                         {
-                            RDOMail rMail = oSearchFolder.Items[iClass];
+                            RDOMail rMail = oSearchFolder.Items[itemIndex];
                             RDOFolder2 rFolder2 = (RDOFolder2)rMail.Parent;
                            
                             string sPathstr = rFolder2.FolderPath;
                            
-                            RDOFolder rRDOFolder;
+                            RDOFolder rDestFolder;
                             // Recreates the item's source folder path under the PST root so the
                             // PST keeps the mailbox's folder layout.
-                            rRDOFolder = createFolders(oPSTToAddMB.IPMRootFolder, sPathstr, (int)rdoDefaultFolders.olFolderInbox);
+                            rDestFolder = createFolders(oPSTToAddMB.IPMRootFolder, sPathstr, (int)rdoDefaultFolders.olFolderInbox);
 
-                            if (rRDOFolder == null)
+                            if (rDestFolder == null)
                             {
                                 rMail.Sent = true;
                                 rMail.Save();
-                                RDOFolder secrRDOFolder = oAllDestFolders.Folders.Add(rFolder2.Name, (int)rdoDefaultFolders.olFolderInbox);
+                                RDOFolder rNewFolder = oAllDestFolders.Folders.Add(rFolder2.Name, (int)rdoDefaultFolders.olFolderInbox);
                                 
-                                addNewMailToPST(rMail, secrRDOFolder);
+                                addNewMailToPST(rMail, rNewFolder);
                             }
 
-                            if (dumFlagExch == 1)
+                            if (deleteAfterExportFlag == 1)
                             {
                                 rMail.Sent = true;
                                 rMail.Save();
 
                                 // The source item is removed only once its copy is in the PST.
-                                if (addNewMailToPST(rMail, rRDOFolder))
+                                if (addNewMailToPST(rMail, rDestFolder))
                                     rMail.Delete(HardDelete);
                             }
                             else
                             {
                                 rMail.Sent = true;
                                 rMail.Save();
-                                addNewMailToPST(rMail, rRDOFolder);
+                                addNewMailToPST(rMail, rDestFolder);
                             }
 
                         }
@@ -1353,17 +1352,17 @@ namespace MailboxExport
 
                 // Recovered items of the folder handed in are copied after the search, under a
                 // folder of the same name in the dumpster folder.
-                if (isDumspster)
+                if (isDumpster)
                 {
                     itemsDeleted = currentFolder.DeletedItems;
 
                     mailItemCount = mailItemCount + itemsDeleted.Count;
 
-                    jounal = oDumspter.Folders.Add(currentFolder.Name, (int)rdoDefaultFolders.olFolderInbox);
+                    oDumpsterSubFolder = oDumpster.Folders.Add(currentFolder.Name, (int)rdoDefaultFolders.olFolderInbox);
 
-                    foreach (RDOMail rCalMail in itemsDeleted)
+                    foreach (RDOMail rDeletedMail in itemsDeleted)
                     {
-                        addNewMailToPST(rCalMail, jounal);
+                        addNewMailToPST(rDeletedMail, oDumpsterSubFolder);
                     }
                 }
 
@@ -1385,7 +1384,7 @@ namespace MailboxExport
         {
             try
             {
-                RDOFolder2 foldPerson = (RDOFolder2)sofolder;
+                RDOFolder2 destinationFolder = (RDOFolder2)sofolder;
 
                 if (rmsg.MessageClass != "IPM.Note"
                      && rmsg.MessageClass != "IPM.Appointment"
@@ -1401,13 +1400,13 @@ namespace MailboxExport
 
                     string path = Application.StartupPath + @"\import.msg";
                     rmsg.SaveAs(path, MsgFormat);
-                    RDOMail rMessageDest = foldPerson.Items.Add(foldPerson.DefaultItemType);
+                    RDOMail rMessageDest = destinationFolder.Items.Add(destinationFolder.DefaultItemType);
                     rMessageDest.Import(path, MsgFormat);
                     rMessageDest.Save();
                 }
                 else
                 {
-                    rmsg.CopyTo(foldPerson);
+                    rmsg.CopyTo(destinationFolder);
                 }
                 return true;
             }
@@ -1432,7 +1431,7 @@ namespace MailboxExport
             {
                 foreach (RDOFolder rFolder in rDefFolders.Folders)
                 {
-                    if (rFolder.DefaultItemType == 0)
+                    if (rFolder.DefaultItemType == MailItemType)
                     {
                         this.oSearchFolder.SearchContainers.Add(rFolder);
                     }
