@@ -26,7 +26,7 @@ namespace PrinoVex.ExportImportMigration
         /// </summary>
         ArrayList m_arrUserMailbox;
         String m_strServer;
-        String m_Machine;
+        String m_strDomainName;
 
         TreeNode m_objRootNode;
 
@@ -59,7 +59,7 @@ namespace PrinoVex.ExportImportMigration
         /// </summary>
         public static ILog m_objLogFile = LogManager.GetLogger("ExportToPstUsrCntrl class");
 
-        SerializationImport dtag;
+        SerializationImport savedLogon;
         SerializationImport objSerialization;
         /// <summary>
         /// The file sits next to the executable and holds three lines, in order: server, user name,
@@ -169,12 +169,12 @@ namespace PrinoVex.ExportImportMigration
 
                 if (File.Exists(fullFilename))
                 {
-                    // dtag is filled only by txtServerName_KeyUp. The saved user and domain
+                    // savedLogon is filled only by txtServerName_KeyUp. The saved user and domain
                     // pre-fill the dialog only when a key has been released in the box and the
                     // typed server equals the remembered one exactly.
-                    if ((dtag != null) && (serverName == dtag.StrSrzServerName))
+                    if ((savedLogon != null) && (serverName == savedLogon.StrSrzServerName))
                     {
-                        frm = new LogonForm(dtag.StrSrzUserName, dtag.StrSrzDomainName);
+                        frm = new LogonForm(savedLogon.StrSrzUserName, savedLogon.StrSrzDomainName);
                         frm.ShowDialog();
                     }
                     else
@@ -205,17 +205,17 @@ namespace PrinoVex.ExportImportMigration
 
                 m_strPwd = frm.m_strExchangePwd;
 
-                m_Machine = frm.m_strFullDomainName;
+                m_strDomainName = frm.m_strFullDomainName;
                 m_strUserFolder = frm.m_strUserFolderName;
                 // A bare "Users" is turned into an RDN so it can be placed in front of the DC
-                // components in serverQuerry_New. Any other folder value must already be written
+                // components in serverQuery. Any other folder value must already be written
                 // as RDN text.
                 if (m_strUserFolder == "Users")
                     m_strUserFolder = "CN=Users";
 
                 // For example, "corp.example.com" gives the LDAP path "DC=corp,DC=example,DC=com"
                 // and the UME "corp.example".
-                createDCString(m_Machine, out m_strLDAPPath, out m_strUME);
+                createDCString(m_strDomainName, out m_strLDAPPath, out m_strUME);
                 Application.DoEvents();
 
                 // The selection and the tree are cleared before the rebuild, so mailboxes from an
@@ -242,7 +242,7 @@ namespace PrinoVex.ExportImportMigration
                 // The root node's text is the upper-cased domain. The check and select handlers
                 // find the root by comparing text with Nodes[0].Text, so a mailbox whose nickname
                 // equals that text is treated as the root.
-                m_objRootNode = new TreeNode(m_Machine.ToUpper());
+                m_objRootNode = new TreeNode(m_strDomainName.ToUpper());
 
                 m_objRootNode.SelectedImageIndex = 0;
                 m_objRootNode.ImageIndex = 0;
@@ -293,19 +293,19 @@ namespace PrinoVex.ExportImportMigration
             }
             if (iFailed == 0)
             {
-                serverQuerry_New();
+                serverQuery();
             }
 
         }
 
-        private void serverQuerry_New()
+        private void serverQuery()
         {
             try
             {
-                DirectoryEntry objDirEntry = new DirectoryEntry("LDAP://" + m_Machine + "/" + m_strUserFolder + "," + m_strLDAPPath, m_strUserName, m_strPwd);
+                DirectoryEntry objDirEntry = new DirectoryEntry("LDAP://" + m_strDomainName + "/" + m_strUserFolder + "," + m_strLDAPPath, m_strUserName, m_strPwd);
 
                 m_objLogFile.Debug(" ------- Get the User List Entry from the domain  ------");
-                m_objLogFile.Debug(" strDomainName : " + m_Machine);
+                m_objLogFile.Debug(" strDomainName : " + m_strDomainName);
 
                 foreach (DirectoryEntry child in objDirEntry.Children)
                 {
@@ -337,7 +337,7 @@ namespace PrinoVex.ExportImportMigration
                         {
                             m_objLogFile.Error("Accessing User Name::");
                         }
-                        m_objLogFile.Error("ExportToPstUsrCntrl class serverQuerry_New() (Inner): " + ex.Message);
+                        m_objLogFile.Error("ExportToPstUsrCntrl class serverQuery() (Inner): " + ex.Message);
                         m_objLogFile.Error("Stack Strace ::" + ex.StackTrace);
                     }
                 }
@@ -348,13 +348,13 @@ namespace PrinoVex.ExportImportMigration
             }
             catch (Exception ex)
             {
-                m_objLogFile.Error("ExportToPstUsrCntrl class serverQuerry_New() : " + ex.Message);
+                m_objLogFile.Error("ExportToPstUsrCntrl class serverQuery() : " + ex.Message);
                 m_objLogFile.Error("Stack Strace ::" + ex.StackTrace);
 
 
                 // These checks match the exact English message text. Any other failure, or a
                 // localized message, is shown as it is.
-                if (ex.Message.ToString().Contains("An invalid dn syntax has been specified."))
+                if (ex.Message.Contains("An invalid dn syntax has been specified."))
                 {
                     MessageBox.Show("Invalid folder path.", Ui.AlertContext.AlertCaption, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     return;
@@ -385,7 +385,7 @@ namespace PrinoVex.ExportImportMigration
                 objSerialization = new SerializationImport();
                 objSerialization.StrSrzServerName = m_strDSServer;
                 objSerialization.StrSrzUserName = m_strUserName;
-                objSerialization.StrSrzDomainName = m_Machine;
+                objSerialization.StrSrzDomainName = m_strDomainName;
 
                 string fullFilename = Application.StartupPath + "\\" + Filename;
 
@@ -472,7 +472,7 @@ namespace PrinoVex.ExportImportMigration
 
                 // strArray always has at least one element, even for an empty string, so the index
                 // does not go below zero. A null input throws and leaves both outputs null.
-                p_strUME = strDCString.Replace("." + strArray[strArray.Length - 1].ToString(), "");
+                p_strUME = strDCString.Replace("." + strArray[strArray.Length - 1], "");
 
 
                 foreach (string cn in strArray)
@@ -497,7 +497,6 @@ namespace PrinoVex.ExportImportMigration
         {
             try
             {
-                m_arrNetworkServer = new ArrayList();
                 Application.DoEvents();
                 m_arrNetworkServer = GetDomainList(m_strDSServer);
             }
@@ -1016,7 +1015,7 @@ namespace PrinoVex.ExportImportMigration
             }
         }
 
-        private void txtserverName_KeyDown(object sender, KeyEventArgs e)
+        private void txtServerName_KeyDown(object sender, KeyEventArgs e)
         {
             try
             {
@@ -1056,25 +1055,24 @@ namespace PrinoVex.ExportImportMigration
                 if (File.Exists(filePath))
                 {
                     m_objLogFile.Error("file exists:" + filePath);
-                    dtag = new SerializationImport();
 
                     txtServerName.AutoCompleteSource = AutoCompleteSource.CustomSource;
                     txtServerName.AutoCompleteMode = AutoCompleteMode.SuggestAppend;
                     AutoCompleteStringCollection srcSrv = new AutoCompleteStringCollection();
 
-                    dtag = new SerializationImport();
+                    savedLogon = new SerializationImport();
                     using (StreamReader reader = new StreamReader(filePath))
                     {
-                        dtag.StrSrzServerName = reader.ReadLine();
-                        dtag.StrSrzUserName = reader.ReadLine();
-                        dtag.StrSrzDomainName = reader.ReadLine();
+                        savedLogon.StrSrzServerName = reader.ReadLine();
+                        savedLogon.StrSrzUserName = reader.ReadLine();
+                        savedLogon.StrSrzDomainName = reader.ReadLine();
                     }
 
                     // The saved server is offered for auto-complete only once the typed text
                     // equals it exactly. g_LastTextLen is set to 1 only in that case.
-                    if (txtServerName.Text == dtag.StrSrzServerName)
+                    if (txtServerName.Text == savedLogon.StrSrzServerName)
                     {
-                        strlastServerName = dtag.StrSrzServerName;
+                        strlastServerName = savedLogon.StrSrzServerName;
                         Application.DoEvents();
                         srcSrv.Add(strlastServerName);
                         txtServerName.AutoCompleteCustomSource = srcSrv;
@@ -1112,7 +1110,7 @@ namespace PrinoVex.ExportImportMigration
         /// checkDataGridStatus and addErrorRowsToFinalGridView, so those methods can be wrapped in
         /// these delegates.
         /// </summary>
-        public delegate void AddInitialRowDelegate(string AddInitialRow);
+        public delegate void AddInitialRowDelegate(string mailbox);
         public delegate void EnableForm();
         public delegate void EnableOkBtn();
         public delegate int CheckDataGridStatus();
