@@ -115,7 +115,7 @@ namespace ExchangeImport.Tests
             Globals.RunState.IsEnabled = false;
             var notifier = new SearchNotification.SearchNotifier();
             var found = new System.Collections.Concurrent.ConcurrentQueue<string>();
-            notifier.ResultFound += (store, subject, size, date) => found.Enqueue(store + "|" + subject + "|" + size + "|" + date);
+            notifier.ResultFound += (store, fileName, size, folder) => found.Enqueue(store + "|" + fileName + "|" + size + "|" + folder);
             try
             {
                 notifier.StorePstList(new ArrayList { "Mailbox - alice" });
@@ -139,7 +139,7 @@ namespace ExchangeImport.Tests
             using (DialogDriver driver = DialogDriver.Answer("OK"))
             {
                 SearchUsrCntrl c = frm.m_objSearchCntrl;
-                Action search = () => Click(c, "button2_Click");
+                Action search = () => Click(c, "btnSearch_Click");
                 search();
                 Tick(c, Me);
                 search();
@@ -151,7 +151,7 @@ namespace ExchangeImport.Tests
                 search();
                 c.txtPath.Text = "/data";
                 search();
-                Click(c, "button3_Click");
+                Click(c, "btnNext_Click");
                 string drive = "Please provide the local path (For example c:).";
                 Assert.Equal(new[] { "Please select a machine.", "Please provide the local path.", "Please provide the username.",
                     "Please provide the password.", drive, drive, "Please select a file." }, driver.Messages);
@@ -172,7 +172,7 @@ namespace ExchangeImport.Tests
                 c.txtUN.Text = "administrator";
                 c.txtpass.Text = TestSupport.AdminPassword;
                 c.txtPath.Text = "c:";
-                Click(c, "button2_Click");
+                Click(c, "btnSearch_Click");
                 Assert.True(TestSupport.PumpUntil(() => c.countLabel.Visible));
                 Assert.Equal("PST Count : 0", c.countLabel.Text);
                 using (var reader = new StreamReader(new FileStream(log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
@@ -193,14 +193,14 @@ namespace ExchangeImport.Tests
                 SearchUsrCntrl c = frm.m_objSearchCntrl;
                 Tick(c, Me);
                 c.txtPath.Text = dir;
-                Click(c, "button2_Click");
-                Click(c, "btnBack_Click");
+                Click(c, "btnSearch_Click");
+                Click(c, "btnCancel_Click");
                 Assert.True(c.countLabel.Visible);
                 Assert.True(SearchManager.searchCancelEvt.WaitOne(0));
                 TestSupport.PumpUntil(() => false, 1);
                 Assert.Equal(0, c.dgvFiles.Rows.Count);
 
-                Click(c, "button2_Click");
+                Click(c, "btnSearch_Click");
                 Assert.True(TestSupport.PumpUntil(() => c.countLabel.Visible));
                 Assert.Equal("PST Count : 60", c.countLabel.Text);
             }
@@ -219,7 +219,7 @@ namespace ExchangeImport.Tests
                 Assert.Equal(3, c.dgvFiles.Rows.Count);
                 c.dgvFiles.Rows[0].Cells[0].Value = true;
                 c.dgvFiles.Rows[1].Cells[0].Value = true;
-                Click(c, "button3_Click");
+                Click(c, "btnNext_Click");
 
                 SearchUNCcntrl unc = frm.MainPanelSrch.Controls.OfType<SearchUNCcntrl>().Single();
                 ListView list = TestSupport.Field<ListView>(unc, "lvFiles");

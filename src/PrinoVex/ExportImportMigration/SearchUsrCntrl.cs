@@ -24,7 +24,7 @@ namespace PrinoVex.ExportImportMigration
         // count will increase in case of every file added in search listing (Datagridview)
         private int count = 0;
         private DomainBrowser objDomInfo;
-        private TreeNode listDomainNodes;
+        private TreeNode domainNode;
         private string LocalPath, u_name, passwd, domainName;
         private ArrayList listSearchMachine;
         private SearchManager objSearchManager;
@@ -38,13 +38,13 @@ namespace PrinoVex.ExportImportMigration
         /// Keys are "folder\filename;hostname" for every row added since the last search, so the same file
         /// reported twice by the search appears only once.
         /// </summary>
-        private Hashtable RowDel;
+        private Hashtable rowKeys;
 
         private System.ComponentModel.IContainer components;
         private Panel panel1;
         private Panel panel2;
         private Button btnCancel;
-        private Button btnCopy;
+        private Button btnExit;
         private Button btnNext;
         private Button btnSearch;
         private ImageList imageList1;
@@ -78,7 +78,7 @@ namespace PrinoVex.ExportImportMigration
             listSearchMachine = new ArrayList();
             arryChkselected = new ArrayList();
             chkSelected = new Hashtable();
-            RowDel = new Hashtable();
+            rowKeys = new Hashtable();
         }
         public SearchUsrCntrl(PrinoVex_Search p_objSearchForm)
         {
@@ -86,20 +86,20 @@ namespace PrinoVex.ExportImportMigration
             listSearchMachine = new ArrayList();
             arryChkselected = new ArrayList();
             chkSelected = new Hashtable();
-            RowDel = new Hashtable();
+            rowKeys = new Hashtable();
 
 
             try
             {
                 // The worker is joined straight away, so the constructor blocks until every host
-                // has been listed and, if enabled, pinged; UpdateInteface relies on
-                // listDomainNodes being built by then.
+                // has been listed and, if enabled, pinged; UpdateInterface relies on
+                // domainNode being built by then.
                 Thread th = new Thread(new ThreadStart(GetDomainInfo));
                 th.Start();
                 th.Join();
-                // If GetDomainInfo failed before listDomainNodes was set, this adds a null node,
+                // If GetDomainInfo failed before domainNode was set, this adds a null node,
                 // and the resulting exception is swallowed, leaving the tree empty.
-                UpdateInteface();
+                UpdateInterface();
 
             }
             catch (Exception)
@@ -110,13 +110,13 @@ namespace PrinoVex.ExportImportMigration
         }
 
         # region update domain and machine info in tree view
-        private void UpdateInteface()
+        private void UpdateInterface()
         {
             try
             {
                 // Every later lookup uses trvSearch.Nodes[0] as the domain node, so this must be
                 // the first and only root node.
-                trvSearch.Nodes.Add(listDomainNodes);
+                trvSearch.Nodes.Add(domainNode);
                 trvSearch.CheckBoxes = true;
                 btnNext.Enabled = false;
             }
@@ -138,24 +138,24 @@ namespace PrinoVex.ExportImportMigration
             {
                 AppLogger.LogInformation("------------Searching for Computer Domain------------------------");
 
-                ArrayList lstTemp = new ArrayList();
+                ArrayList hostNames;
                 objDomInfo = new DomainBrowser();
 
                 domainName = objDomInfo.GetDomainName();
 
                 // GetDomainName returning null throws here; the outer catch logs it and no hosts
                 // are listed.
-                listDomainNodes = new TreeNode(domainName.ToUpper());
+                domainNode = new TreeNode(domainName.ToUpper());
 
                 AppLogger.LogInformation("------------Searching for Machines------------------------");
-                lstTemp = objDomInfo.GetHostNames();
+                hostNames = objDomInfo.GetHostNames();
                
-                listDomainNodes.SelectedImageIndex = 11;
-                listDomainNodes.ImageIndex = 11;
+                domainNode.SelectedImageIndex = 11;
+                domainNode.ImageIndex = 11;
 
-                for (int iLoop= 0 ; iLoop < lstTemp.Count;iLoop++)
+                for (int iLoop= 0 ; iLoop < hostNames.Count;iLoop++)
                 {
-                    string Hostname = lstTemp[iLoop].ToString();
+                    string Hostname = hostNames[iLoop].ToString();
 
                     // Throws when the MachinePing setting is absent; the outer catch then stops
                     // the whole listing, so the setting must be present.
@@ -187,7 +187,7 @@ namespace PrinoVex.ExportImportMigration
                             objtree.ImageIndex = 10;
                             objtree.SelectedImageIndex = 10;
 
-                            listDomainNodes.Nodes.Add(objtree);
+                            domainNode.Nodes.Add(objtree);
 
                         }
                     }
@@ -199,7 +199,7 @@ namespace PrinoVex.ExportImportMigration
                         // SelectedImageIndex stays at the tree default.
                         objtree.ImageIndex = 9;
                       
-                        listDomainNodes.Nodes.Add(objtree);
+                        domainNode.Nodes.Add(objtree);
 
                     }
 
@@ -207,7 +207,7 @@ namespace PrinoVex.ExportImportMigration
 
                 btnCancel.Enabled = false;
 
-                listDomainNodes.ExpandAll();
+                domainNode.ExpandAll();
             }
             catch (Exception ex)
             {
@@ -223,13 +223,12 @@ namespace PrinoVex.ExportImportMigration
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void btnBack_Click(object sender, EventArgs e)
+        private void btnCancel_Click(object sender, EventArgs e)
         {
             btnCancel.Enabled = false;
-            bool CancelWhileRunning = true;
             // Throws NullReferenceException if the button is clicked before any search has created
             // objSearchManager.
-            objSearchManager.CancelSearch(CancelWhileRunning);
+            objSearchManager.CancelSearch(true);
 
             // signal searching thread to start searching process
             SearchNotification.SearchNotifier.dataAvailable.Set();
@@ -237,7 +236,7 @@ namespace PrinoVex.ExportImportMigration
         # endregion
 
         # region Search Ctrl Event
-        private void button2_Click(object sender, EventArgs e)
+        private void btnSearch_Click(object sender, EventArgs e)
         {
             try
             {
@@ -261,7 +260,7 @@ namespace PrinoVex.ExportImportMigration
                 }
                 // Clears the duplicate keys and checkbox states together with the grid, so row
                 // indexes from the previous search are not reused.
-                RowDel.Clear();
+                rowKeys.Clear();
                 chkSelected.Clear();
 
                 AppLogger.LogInformation("------------Searching for files------------------------");
@@ -269,7 +268,7 @@ namespace PrinoVex.ExportImportMigration
 
                 if (listSearchMachine.Count == 0)
                 {
-                    Util.ShowAlert("PrinoVex Exchange Import", "Please select a machine.");
+                    Util.ShowAlert(Ui.AlertContext.AlertCaption, "Please select a machine.");
                     return;
                 }
                 // A search of only the local machine needs no credentials; any remote or mixed
@@ -278,7 +277,7 @@ namespace PrinoVex.ExportImportMigration
                 {
                     if (txtPath.Text == string.Empty)
                     {
-                        Util.ShowAlert("PrinoVex Exchange Import", "Please provide the local path.");
+                        Util.ShowAlert(Ui.AlertContext.AlertCaption, "Please provide the local path.");
                         return;
                     }
                 }
@@ -286,25 +285,25 @@ namespace PrinoVex.ExportImportMigration
                 {
                     if (txtUN.Text == string.Empty)
                     {
-                        Util.ShowAlert("PrinoVex Exchange Import", "Please provide the username.");
+                        Util.ShowAlert(Ui.AlertContext.AlertCaption, "Please provide the username.");
                         return;
                     }
 
                     if (txtpass.Text == string.Empty)
                     {
-                        Util.ShowAlert("PrinoVex Exchange Import", "Please provide the password.");
+                        Util.ShowAlert(Ui.AlertContext.AlertCaption, "Please provide the password.");
                         return;
                     }
                     if (txtPath.Text == string.Empty)
                     {
-                        Util.ShowAlert("PrinoVex Exchange Import", "Please provide the local path (For example c:).");
+                        Util.ShowAlert(Ui.AlertContext.AlertCaption, "Please provide the local path (For example c:).");
                         return;
                     }
                     // The path is taken as a drive path on each remote host, so it must hold a
                     // colon, as in "c:".
                     if (!txtPath.Text.Contains(":"))
                     {
-                        Util.ShowAlert("PrinoVex Exchange Import", "Please provide the local path (For example c:).");
+                        Util.ShowAlert(Ui.AlertContext.AlertCaption, "Please provide the local path (For example c:).");
                         return;
                     }
                 }
@@ -336,7 +335,7 @@ namespace PrinoVex.ExportImportMigration
 
             catch (Exception ex)
             {
-                AppLogger.LogException("SearchUsrCntrl", "button2_Click", ex);
+                AppLogger.LogException("SearchUsrCntrl", "btnSearch_Click", ex);
             }
             // Runs after validation failures too, so the Search button is enabled again whatever
             // the outcome.
@@ -350,7 +349,7 @@ namespace PrinoVex.ExportImportMigration
 
         # endregion
         # region Next Ctrl Event
-        private void button3_Click(object sender, EventArgs e)
+        private void btnNext_Click(object sender, EventArgs e)
         {
             try
             {
@@ -388,14 +387,14 @@ namespace PrinoVex.ExportImportMigration
                     }
                     catch (Exception ex)
                     {
-                        AppLogger.LogException("SearchUsrCntrl", "button3_Click", ex);
+                        AppLogger.LogException("SearchUsrCntrl", "btnNext_Click", ex);
                     }
 
                 }
 
                 if (!slctd)
                 {
-                    Util.ShowAlert("PrinoVex Exchange Import", "Please select a file.");
+                    Util.ShowAlert(Ui.AlertContext.AlertCaption, "Please select a file.");
                     return;
                 }
 
@@ -407,26 +406,24 @@ namespace PrinoVex.ExportImportMigration
                 objSearchForm.MainPanelSrch.Controls.Add(srchUNCContrl);
                 srchUNCContrl.ListFiles(ref fileHash);
 
-                SrchFileAfterDel = new ArrayList();
                 SrchFileAfterDel = srchUNCContrl.getFiles();
                 // The share table is kept only when the UNC control made shares.
                 if (srchUNCContrl.m_hstblSharedel.Count != 0)
                 {
-                    m_hstblShareDel = new Hashtable();
                     m_hstblShareDel = srchUNCContrl.m_hstblSharedel;
                 }
 
             }
             catch (Exception ex)
             {
-                AppLogger.LogException("SearchUsrCntrl", "button3_Click", ex);
+                AppLogger.LogException("SearchUsrCntrl", "btnNext_Click", ex);
             }
         }
 
         # endregion
 
         # region Exit Ctrl Event
-        private void button4_Click(object sender, EventArgs e)
+        private void btnExit_Click(object sender, EventArgs e)
         {
             objSearchForm.Close();
         }
@@ -579,7 +576,7 @@ namespace PrinoVex.ExportImportMigration
                 // Never empty, because the ";" separator is always present.
                 if (!string.IsNullOrEmpty(chkDuplicate))
                 {
-                    if (RowDel.ContainsKey(chkDuplicate) == false)
+                    if (rowKeys.ContainsKey(chkDuplicate) == false)
                     {
                         count = dgvFiles.Rows.Add();
                         dgvFiles.Rows[count].Cells[0].Value = false;
@@ -589,7 +586,7 @@ namespace PrinoVex.ExportImportMigration
 
                         dgvFiles.Rows[count].Cells[4].Value = filesize;
                         countLabel.Text = "PST Count : " + (dgvFiles.Rows.Count).ToString();
-                        RowDel.Add(chkDuplicate, HostName);
+                        rowKeys.Add(chkDuplicate, HostName);
                     }
                 }
             }
@@ -609,15 +606,15 @@ namespace PrinoVex.ExportImportMigration
                 lblfilesearch.Visible = false;
                 progressBar.Visible = false;
                 this.btnNext.Enabled = true;
-                this.btnCopy.Enabled = false;
+                this.btnExit.Enabled = false;
                 this.btnCancel.Enabled = false;
                 countLabel.Visible = true;
                 btnCancel.Visible = false;
                 btnCancel.Enabled = false;
                 lblfilesearch.Visible = false;
                 progressBar.Visible = false;
-                btnCopy.Visible = true;
-                this.btnCopy.Enabled = true;
+                btnExit.Visible = true;
+                this.btnExit.Enabled = true;
                 Globals.RunState.IsEnabled = true;
                 this.Cursor = System.Windows.Forms.Cursors.Default;
             }
