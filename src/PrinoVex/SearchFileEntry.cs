@@ -1,18 +1,18 @@
 namespace PrinoVex
 {
     /// <summary>
-    /// One file found: Subject is its name, Size its bytes and Date the folder that holds it.
+    /// One file found: its name, its size in bytes and the folder that holds it.
     /// </summary>
     class SearchFileEntry
     {
-        public string Subject;
-        public string Date;
+        public string FileName;
+        public string Folder;
         public int Size;
 
-        public SearchFileEntry(string subject, string date, int size)
+        public SearchFileEntry(string fileName, string folder, int size)
         {
-            Subject = subject;
-            Date = date;
+            FileName = fileName;
+            Folder = folder;
             Size = size;
         }
     }

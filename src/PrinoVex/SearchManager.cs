@@ -113,12 +113,12 @@ namespace PrinoVex
             }
         }
 
-        private void OnResultFound(string storeName, string subject, string size, string date)
+        private void OnResultFound(string storeName, string fileName, string size, string folder)
         {
             try
             {
                 if (evntUpdateFileUI != null)
-                    evntUpdateFileUI(storeName, subject, size, date);
+                    evntUpdateFileUI(storeName, fileName, size, folder);
             }
             catch (Exception ex)
             {

@@ -81,15 +81,15 @@ namespace SearchNotification
 									continue;
 								SearchResultGroup searchNtf = (SearchResultGroup)obj;
 								String strName = searchNtf.StoreName;
-								ArrayList PstMsg = searchNtf.Items;
-								for (int j = 0; j < PstMsg.Count; j++) {
+								ArrayList entries = searchNtf.Items;
+								for (int j = 0; j < entries.Count; j++) {
 									try {
 										if (SearchManager.searchCancelEvt.WaitOne(0))
 											return;
-										SearchFileEntry ime = (SearchFileEntry)PstMsg[j];
-										string subject = ime.Subject;
-										string date = ime.Date;
-										int itemSize = ime.Size;
+										SearchFileEntry entry = (SearchFileEntry)entries[j];
+										string fileName = entry.FileName;
+										string folder = entry.Folder;
+										int itemSize = entry.Size;
 										string strsize = null;
 										// Integer division runs before the float conversion, so
 										// 1536 bytes gives 1 and 1023 gives 0.
@@ -105,7 +105,7 @@ namespace SearchNotification
 										// ResultFound runs on this worker thread, so a UI handler
 										// must marshal to the form's thread.
 										if (ResultFound != null)
-											ResultFound(strName, subject, strsize, date);
+											ResultFound(strName, fileName, strsize, folder);
 									} catch (Exception ex) {
 										AppLogging.AppLogger.LogException("SearchNotifier", "UpdateUI", ex);
 									}
@@ -134,6 +134,6 @@ namespace SearchNotification
 				}
 			}
 		}
-		public delegate void SearchResultHandler(string storeName, string subject, string size, string date);
+		public delegate void SearchResultHandler(string storeName, string fileName, string size, string folder);
 	}
 }
