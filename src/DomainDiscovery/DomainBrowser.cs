@@ -33,13 +33,13 @@ namespace DomainDiscovery
                         string[] hostName = null;
                         // The entry Name has the form "CN=host", so the part after the '=' is the host
                         // name.
-                        strNameSplitAD = result.GetDirectoryEntry().Name.ToString();
+                        strNameSplitAD = result.GetDirectoryEntry().Name;
 
                         hostName = strNameSplitAD.Split('=');
                         // Names are upper-cased, whatever case the directory stores.
                         hostName[1] = hostName[1].ToUpper();
 
-                        strComputerName = strComputerName + hostName[1].ToString() + ",";
+                        strComputerName = strComputerName + hostName[1] + ",";
                     }
                 }
             }
@@ -69,12 +69,12 @@ namespace DomainDiscovery
                     {
                         string strNameSplitAD = null;
                         string[] hostName = null;
-                        strNameSplitAD = result.GetDirectoryEntry().Name.ToString();
+                        strNameSplitAD = result.GetDirectoryEntry().Name;
 
                         hostName = strNameSplitAD.Split('=');
                         hostName[1] = hostName[1].ToUpper();
 
-                        hostNamesCollection.Add(hostName[1].ToString());
+                        hostNamesCollection.Add(hostName[1]);
                     }
                 }
             }
@@ -105,19 +105,18 @@ namespace DomainDiscovery
             strDomain = null;
             try
             {
-                string HostName = Dns.GetHostName().ToString();
-                IPHostEntry myip = Dns.GetHostByName(Dns.GetHostName());
+                IPHostEntry hostEntry = Dns.GetHostByName(Dns.GetHostName());
 
                 // Takes the fully qualified host name and keeps every label except the first. For
                 // example, "pc1.corp.example.com" gives "corp.example.com".
-                string inetIP = myip.HostName.ToString();
-                string[] parts = inetIP.Split('.');
+                string fullHostName = hostEntry.HostName;
+                string[] parts = fullHostName.Split('.');
                 for (int i = 0; i < parts.Length; i++)
                 {
                     // Skips the first label only, the host's.
                     if (i != 0)
                     {
-                        strDomain = strDomain + parts[i].ToString() + ".";
+                        strDomain = strDomain + parts[i] + ".";
                     }
                 }
                 // If the host name has no dots, strDomain is still null here. TrimEnd then throws,
